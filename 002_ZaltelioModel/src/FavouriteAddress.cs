@@ -1,7 +1,7 @@
 using SQLite;
 using System.Collections.Generic;
 using System.Linq;
-using Address = Zaltelio.ProtoBufMessages.Types.Address;
+using Address = PB.Address;
 
 namespace Zaltelio.Model
 {

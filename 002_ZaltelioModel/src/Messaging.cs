@@ -3,7 +3,7 @@ using System;
 using Android.Content;
 using Android.Preferences;
 using Zaltelio.ProtoBufMessages;
-using Zaltelio.ProtoBufMessages.DispatchMessages;
+using PB;
 
 namespace Zaltelio.Model
 {

@@ -1,6 +1,6 @@
 using Google.ProtocolBuffers;
 using System;
-using Zaltelio.ProtoBufMessages.Types;
+using PB;
 
 namespace Zaltelio.Model
 {

@@ -140,8 +140,12 @@ namespace Zaltelio.Model {
 		/// <summary>
 		/// Returns replace only when val is exactly 0.
 		/// </summary>
-		public static int IsZero(int val, int replace) {
+		public static int IsZero(this int val, int replace) {
 			return val == 0 ? replace : val;
+		}
+
+		public static Google.ProtocolBuffers.ByteString ToByteString(this string str) {
+			return Google.ProtocolBuffers.ByteString.CopyFromUtf8(str);
 		}
 
 		/// <summary>

@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Google.ProtocolBuffers;
+using Xunit;
+using Zaltelio.Model;
+
+namespace AndroidBookingApp.Tests
+{
+	/// <summary>
+	/// The model's rules, run against the database the installed app opened.
+	/// </summary>
+	[Collection("phone")]
+	public class ModelTests
+	{
+		public ModelTests()
+		{
+			TestPhone.Start();
+		}
+
+		static PB.Address Address(long id, string name = "", string house = "", string street = "", string town = "", string postcode = "")
+		{
+			return PB.Address.CreateBuilder().SetId(id).SetName(name).SetHouse(house).SetStreet(street).SetTown(town)
+				.SetPostcode(postcode).SetDisplayText(string.Join(" ", house, street, town).Trim()).Build();
+		}
+
+		static PB.Booking Booking(string id, PB.BookingStatus status, string reference = "")
+		{
+			return PB.Booking.CreateBuilder().SetBookingId(ByteString.CopyFromUtf8(id)).SetBookingReference(reference)
+				.SetPickup(Address(1, street: "High Street"))
+				.SetBookingStatusInfo(PB.BookingStatusInfo.CreateBuilder().SetStatus(status)).Build();
+		}
+
+		[Fact]
+		public void TaxiCompanyConfigUpdateWritesEachSettingToItsColumn()
+		{
+			var config = new TaxiCompanyConfig
+			{
+				VehicleTypes = new List<VehicleType> { new VehicleType { Id = 4, Name = "Estate", CabXType = "EST", MaxPassengers = 6 } },
+				BookingRequirement = new List<BookingRequirement> { new BookingRequirement { Id = 2, Name = "Pets", CabXName = "PET" } },
+				TaxiSettings = new TaxiSettings { AllowCardPayments = true, LocationPollingInSeconds = 15000, PrivacyPolicyURL = "http://policy.example/", AddressSearchRadius = "12", HideMapRedefineButton = true, CurrencySymbol = "€", ForceAsDirected = true }
+			};
+			config.Update();
+
+			var settings = ApplicationDatabase.Connection.Query<TaxiSettings>("SELECT * FROM TaxiSettings").Single();
+			Assert.True(settings.AllowCardPayments && settings.HideMapRedefineButton && settings.ForceAsDirected);
+			Assert.False(settings.DontAllowCashPayments || settings.AlternateAddressSearch || settings.MapRefineFullAddress);
+			Assert.Equal(15000, settings.LocationPollingInSeconds);
+			Assert.Equal("http://policy.example/", settings.PrivacyPolicyURL);
+			Assert.Equal("12", settings.AddressSearchRadius);
+			Assert.Equal("€", settings.CurrencySymbol);
+			var vehicle = ApplicationDatabase.Connection.Query<VehicleType>("SELECT * FROM VehicleType").Single();
+			Assert.Equal(("Estate", "EST", 6), (vehicle.Name, vehicle.CabXType, vehicle.MaxPassengers));
+			Assert.Equal("PET", ApplicationDatabase.Connection.Query<BookingRequirement>("SELECT * FROM BookingRequirement").Single().CabXName);
+		}
+
+		[Fact]
+		public void BookingsKeepOrderActiveFilterStatusUpdatesAndCardPayment()
+		{
+			string run = Guid.NewGuid().ToString("N").Substring(0, 8);
+			Bookings.Add(Booking(run + "a", PB.BookingStatus.BOOKED, "R1"));
+			Bookings.Add(Booking(run + "b", PB.BookingStatus.BOOKED, "R2"), paidByCreditCard: true);
+			Bookings.Add(Booking(run + "c", PB.BookingStatus.JOB_COMPLETED, "R3"));
+			Func<IEnumerable<PB.Booking>, string> mine = list => string.Join(",", list.Select(b => b.BookingId.ToStringUtf8()).Where(id => id.StartsWith(run)).Select(id => id.Substring(8)));
+
+			// Within a status the newest comes first; finished bookings sort last and are not active.
+			Assert.Equal("b,a,c", mine(Bookings.GetAll()));
+			Assert.Equal("b,a", mine(Bookings.GetActive()));
+			Assert.True(Bookings.IsPaidByCreditCard(ByteString.CopyFromUtf8(run + "b")));
+			Assert.False(Bookings.IsPaidByCreditCard(ByteString.CopyFromUtf8(run + "a")));
+
+			Bookings.UpdateBookingStatus(PB.BookingStatusUpdate.CreateBuilder().SetBookingId(ByteString.CopyFromUtf8(run + "a"))
+				.SetBookingStatusInfo(PB.BookingStatusInfo.CreateBuilder().SetStatus(PB.BookingStatus.JOB_CANCELLED).SetEta(7)).Build());
+			var cancelled = Bookings.GetAll().Single(b => b.BookingId.ToStringUtf8() == run + "a");
+			Assert.Equal(PB.BookingStatus.JOB_CANCELLED, cancelled.BookingStatusInfo.Status);
+			Assert.Equal("R1", cancelled.BookingReference);
+			Assert.Equal("High Street", cancelled.Pickup.Street);
+			Assert.Equal("b", mine(Bookings.GetActive()));
+
+			foreach (var id in new[] { "a", "b", "c" })
+				Bookings.Remove(run + id);
+			Assert.Equal("", mine(Bookings.GetAll()));
+		}
+
+		[Fact]
+		public void FavouriteAddressesKeepOneRowPerIdAndRemoveAndClear()
+		{
+			FavouriteAddresses.ClearAll();
+			FavouriteAddresses.Add(Address(9001, street: "Mill Lane"));
+			FavouriteAddresses.Add(Address(9001, street: "Mill Lane", house: "4"));
+			FavouriteAddresses.Add(Address(9002, street: "Quay Road"));
+			Assert.Equal(new[] { "4" }, FavouriteAddresses.GetAll().Where(a => a.Id == 9001).Select(a => a.House));
+
+			FavouriteAddresses.Remove(Address(9001));
+			Assert.Equal(new long[] { 9002 }, FavouriteAddresses.GetAll().Select(a => a.Id));
+
+			FavouriteAddresses.ClearAll();
+			Assert.Empty(FavouriteAddresses.GetAll());
+		}
+
+		[Fact]
+		public void UserDetailsLoadTheNewestRowAndNeedNameAndPhone()
+		{
+			var before = UserDetails.Load();
+			try
+			{
+				new UserDetails { Name = "Ann Lee", PhoneNumber = "07700900001" }.Save();
+				new UserDetails { Name = "Ann Lee", PhoneNumber = "07700900002", EmailAddress = "ann@example.com" }.Save();
+				var user = UserDetails.Load();
+				Assert.Equal("07700900002", user.PhoneNumber);
+				Assert.True(user.IsValid());
+				Assert.False(new UserDetails { Name = "Ann Lee", PhoneNumber = " " }.IsValid());
+				Assert.False(new UserDetails { PhoneNumber = "07700900001" }.IsValid());
+			}
+			finally
+			{
+				before.Save();
+			}
+		}
+
+		[Fact]
+		public void AddressTextFollowsTheCompanyFlags()
+		{
+			var config = TaxiCompanyConfig.Current;
+			var saved = config.TaxiSettings;
+			try
+			{
+				var address = Address(1, house: "12", street: "Main St", town: "Leeds", postcode: "LS1 1AA");
+				config.TaxiSettings = new TaxiSettings();
+				Assert.Equal("12 , Main St, Leeds", address.GetTitleText());
+				Assert.Equal("12 Main St Leeds", address.GetFullAddress());
+
+				config.TaxiSettings = new TaxiSettings { AddressNumberAfterStreet = true };
+				Assert.Equal("Main St, 12, Leeds", address.GetTitleText());
+				Assert.Equal("Main St, 12, Leeds, LS1 1AA", address.GetFullAddress());
+
+				config.TaxiSettings = new TaxiSettings { AddressNumberAfterStreet = true, AlternateAddressSearch = true };
+				Assert.Equal("Main#St- 12, Leeds", address.GetTitleText());
+
+				config.TaxiSettings = new TaxiSettings { HideMapAddressNumber = true, ShowMapStreetOnly = true };
+				Assert.Equal("12, Main St", address.GetFullAddress());
+				Assert.Equal("Inn, Main St", Address(2, name: "Inn", house: "3", street: "Main St").GetFullAddress());
+			}
+			finally
+			{
+				config.TaxiSettings = saved;
+			}
+		}
+
+		[Fact]
+		public void PickupTimeIsAsapUntilSetAndNeverEarlierThanNow()
+		{
+			var time = new PickupTime();
+			Assert.Equal("ASAP", time.DisplayText);
+
+			time.ChangeTo(DateTime.Now.AddMinutes(2));
+			Assert.True((DateTime.Now - time.Value).Duration() < TimeSpan.FromMinutes(1));
+
+			var later = new DateTime(2031, 3, 4, 17, 45, 0);
+			time.ChangeTo(later);
+			var sent = time.ToProtocolBuffers();
+			Assert.Equal((2031, 3, 4, 17, 45), (sent.Year, sent.Month, sent.Day, sent.Hour, sent.Minute));
+			Assert.StartsWith("17:45", time.DisplayText);
+
+			time.ChangeToASAP();
+			Assert.Equal("ASAP", time.DisplayText);
+		}
+	}
+}

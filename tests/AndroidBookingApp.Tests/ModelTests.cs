@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Google.ProtocolBuffers;
 using Xunit;
@@ -104,7 +105,7 @@ namespace AndroidBookingApp.Tests
 			var before = UserDetails.Load();
 			try
 			{
-				new UserDetails { Name = "Ann Lee", PhoneNumber = "07700900001" }.Save();
+				new UserDetails { Name = "Ann Lee", PhoneNumber = "07700900001", EmailAddress = "" }.Save();
 				new UserDetails { Name = "Ann Lee", PhoneNumber = "07700900002", EmailAddress = "ann@example.com" }.Save();
 				var user = UserDetails.Load();
 				Assert.Equal("07700900002", user.PhoneNumber);
@@ -115,6 +116,45 @@ namespace AndroidBookingApp.Tests
 			finally
 			{
 				before.Save();
+			}
+		}
+
+		[Fact]
+		public void CurrentBookingFillsDefaultsAndCabExchangeNames()
+		{
+			var config = TaxiCompanyConfig.Current;
+			var saved = (config.VehicleTypes, config.BookingRequirement, config.TaxiSettings);
+			try
+			{
+				config.VehicleTypes = new List<VehicleType> { new VehicleType { Id = 3, CabXType = "SAL" }, new VehicleType { Id = 5, CabXType = "MPV" } };
+				config.BookingRequirement = new List<BookingRequirement> { new BookingRequirement { Id = 1, CabXName = "WCH" }, new BookingRequirement { Id = 2, CabXName = "PET" } };
+				config.TaxiSettings = new TaxiSettings();
+				var current = new CurrentBooking { Pickup = Address(1, street: "High Street") };
+
+				var booking = current.Booking;
+				Assert.Equal(3, booking.BookingOptions.VehicleTypeId);
+				Assert.Equal(1, booking.BookingOptions.NumberOfPassengers);
+				Assert.False(booking.HasDestination);
+				Assert.False(booking.BookingOptions.HasCabxvehicletype);
+
+				config.TaxiSettings.CabExchangeEnabled = true;
+				current.VehicleType = 5;
+				current.Requirements = new List<int> { 2, 7, 1 };
+				booking = current.Booking;
+				Assert.Equal("MPV", booking.BookingOptions.Cabxvehicletype);
+				Assert.Equal("PET WCH", booking.BookingOptions.Cabxfacilities);
+
+				current.BookingType = PB.BookingType.BOOKING_TYPE_CARD;
+				if (!UserDetails.Load().IsValid())
+					new UserDetails { Name = "Ann Lee", PhoneNumber = "07700900001", EmailAddress = "" }.Save();
+				var sent = PB.MessageToServer.ParseFrom(current.Request);
+				Assert.Equal(PB.BookingType.BOOKING_TYPE_CARD, sent.RequestMakeBooking.BookingType);
+				Assert.Equal(current.BookingId, sent.RequestMakeBooking.Booking.BookingId);
+				Assert.Equal(UserDetails.Load().PhoneNumber, sent.RequestMakeBooking.Customer.PhoneNumber);
+			}
+			finally
+			{
+				(config.VehicleTypes, config.BookingRequirement, config.TaxiSettings) = saved;
 			}
 		}
 
@@ -144,6 +184,75 @@ namespace AndroidBookingApp.Tests
 			finally
 			{
 				config.TaxiSettings = saved;
+			}
+		}
+
+		[Fact]
+		public void AppConfigReadsFlagsAndMultiCompanyBlocks()
+		{
+			var device = TestPhone.Device;
+			var file = Path.GetTempFileName();
+			File.WriteAllLines(file, new[] {
+				"CFBundleName = Test Cabs", "EmailAddressRequired = YES", "DisableTextBack = yes", "MultiCompany-Enabled = 1",
+				"MultiCompany-1-ZaltelioId = 11", "MultiCompany-1-Name = North Cars", "MultiCompany-1-PhoneNumber = 0111 222 333",
+				"MultiCompany-1-DefaultCoordinateLatitude = 51.51", "MultiCompany-2-ZaltelioId = 12", "MultiCompany-2-Name = South Cars", "",
+				"TaxiCompany-PhoneNumber = 0999" });
+			try
+			{
+				device.AppConfigFile = file;
+				AppConfig.MultiCompanies = null;
+				AppConfig.LoadAppConfig(device.App.Assets);
+				Assert.Equal("Test Cabs", AppConfig.TaxiCompanyName);
+				Assert.False(AppConfig.EmailAddressRequired);
+				Assert.True(AppConfig.DisableTextBack && AppConfig.MultiCompanyEnabled);
+				Assert.Equal(new[] { "11 North Cars 0111222333", "12 South Cars " }, AppConfig.MultiCompanies.Select(c => c.Id + " " + c.Name + " " + c.Phone));
+				Assert.Equal(51.51f, AppConfig.MultiCompanies[0].Latitude);
+				Assert.Equal("0999", AppConfig.TaxiCompanyPhoneNumber);
+			}
+			finally
+			{
+				// Once enabled, a MultiCompany-Enabled line is read as a company line, so it is reset here.
+				device.AppConfigFile = null;
+				AppConfig.MultiCompanyEnabled = false;
+				AppConfig.MultiCompanies = null;
+				AppConfig.LoadAppConfig(device.App.Assets);
+				File.Delete(file);
+			}
+		}
+
+		[Fact]
+		public void ResponseHeadersRefillTheConfigAndSetOrClearTheUpgrade()
+		{
+			var config = TaxiCompanyConfig.Current;
+			var saved = (config.VehicleTypes, config.BookingRequirement, config.TaxiSettings);
+			var preferences = Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(TestPhone.Device.App);
+			try
+			{
+				var headers = PB.MessageToPhone.CreateBuilder()
+					.SetTaxiCompanyConfig(PB.CompanyConfig.CreateBuilder()
+						.SetVehicleTypeList(PB.VehicleTypeList.CreateBuilder().AddVehicleTypes(PB.VehicleTypeInfo.CreateBuilder().SetId(8).SetName("Minibus").SetMaxPassengers(8)))
+						.SetTaxiCompanySettings(PB.TaxiCompanySettings.CreateBuilder().SetCurrencySymbol("$")
+							.SetPaymentOptions(PB.PaymentOptions.CreateBuilder().SetDontAllowCashPayments(true))))
+					.SetAppUpdateDetails(PB.AppUpdateDetails.CreateBuilder().SetDownloadUrl("http://download.example/").SetDisplayMessageTitle("New version"))
+					.SetMessageBody(ByteString.CopyFromUtf8("body"));
+
+				var body = Messaging.ProcessHeadersAndExtractMessageBody(TestPhone.Device.App, headers.Build().ToByteArray());
+				Assert.Equal("body", System.Text.Encoding.UTF8.GetString(body));
+				Assert.Equal("Minibus 8", string.Join(",", config.VehicleTypes.Select(v => v.Name + " " + v.MaxPassengers)));
+				Assert.Empty(config.BookingRequirement);
+				Assert.True(config.TaxiSettings.DontAllowCashPayments);
+				Assert.Equal(30000, config.TaxiSettings.LocationPollingInSeconds);
+				Assert.True(preferences.GetBoolean("update_required", false));
+				Assert.Equal("http://download.example/", preferences.GetString("upgrade_url", null));
+
+				Assert.Null(Messaging.ProcessHeadersAndExtractMessageBody(TestPhone.Device.App, PB.MessageToPhone.CreateBuilder().Build().ToByteArray()));
+				Assert.False(preferences.GetBoolean("update_required", true));
+				Assert.Equal("", preferences.GetString("upgrade_title", null));
+				Assert.Equal("Minibus", config.VehicleTypes.Single().Name);
+			}
+			finally
+			{
+				(config.VehicleTypes, config.BookingRequirement, config.TaxiSettings) = saved;
 			}
 		}
 

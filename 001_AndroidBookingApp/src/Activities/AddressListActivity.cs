@@ -6,7 +6,6 @@ using Android.OS;
 using Android.Widget;
 using Zaltelio.Model;
 using PB;
-using PB.Booker;
 using Android.Content.PM;
 using System.Linq;
 using Android.Text;

@@ -1,4 +1,3 @@
-using PB = global::PB;
 using Zaltelio.Model;
 
 using Android.App;

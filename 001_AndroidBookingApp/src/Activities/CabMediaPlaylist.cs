@@ -1,5 +1,4 @@
 using System;
-using PB = global::PB;
 using Zaltelio.Model;
 
 using Android.App;
@@ -39,7 +38,7 @@ namespace AndroidBookingApp.Activities
 			// Inflates a new row only when no recycled view is passed in; otherwise the recycled
 			// row is reused and only its texts are overwritten.
 			convertView = 
-				convertView ?? convertView == null
+				convertView == null
                 ? ((LayoutInflater)parent.Context.GetSystemService ("layout_inflater"))
                 .Inflate (Resource.Layout.cabmediacategory, null) : convertView;
             convertView.FindViewById <TextView> (Resource.Id.cabmediaCategoryName).Text = cat.Name;
@@ -64,7 +63,7 @@ namespace AndroidBookingApp.Activities
 		public override View GetView (int position, View convertView, ViewGroup parent)
         {
 			convertView = 
-				convertView ?? convertView == null
+				convertView == null
                 ? ((LayoutInflater)parent.Context.GetSystemService ("layout_inflater"))
                 .Inflate (Resource.Layout.cabmediacoupon_list, null) : convertView;
 

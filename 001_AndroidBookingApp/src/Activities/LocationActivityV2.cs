@@ -1,7 +1,6 @@
 using System;
 using System.Timers;
 using System.Threading;
-using PB = global::PB;
 using Zaltelio.Model;
 
 using Android.App;

@@ -7,7 +7,6 @@ using Android.Widget;
 using AndroidBookingApp.Services;
 using Zaltelio.Model;
 using Google.ProtocolBuffers;
-using PB = global::Model;
 
 namespace AndroidBookingApp.Activities
 {

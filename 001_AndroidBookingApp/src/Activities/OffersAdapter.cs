@@ -3,7 +3,6 @@ using System.Timers;
 using System.Net;
 using System.Threading;
 using System.Collections.Generic;
-using PB = global::PB;
 using Zaltelio.Model;
 
 using Android.App;

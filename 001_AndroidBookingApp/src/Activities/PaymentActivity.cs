@@ -9,7 +9,6 @@ using AndroidBookingApp.Controls;
 using AndroidBookingApp.Services;
 using Zaltelio.Model;
 using Google.ProtocolBuffers;
-using PB = global::Model;
 using System.Threading;
 using Android.Graphics;
 using System.Linq;

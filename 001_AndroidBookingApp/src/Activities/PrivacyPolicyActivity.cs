@@ -5,7 +5,6 @@ using AndroidBookingApp.Services;
 using Zaltelio.Model;
 using Android.OS;
 using Android.Webkit;
-using PB = global::Model;
 
 namespace AndroidBookingApp.Activities
 {

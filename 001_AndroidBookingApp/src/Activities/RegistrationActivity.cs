@@ -11,7 +11,6 @@ using Zaltelio.Model;
 using Google.ProtocolBuffers;
 using Java.Lang;
 using Thread = System.Threading.Thread;
-using PB = global::PB;
 
 namespace AndroidBookingApp.Activities
 {

@@ -15,11 +15,6 @@ namespace AndroidBookingApp.Services
     // 1. a user is not logged in to a Google account and, which the case we couldn't check for GCM updates; or
     // 2. An enterprise app which forbids "Background data" setting, can not check GCM updates.
 
-    public interface IPushNotificationReceiver
-    {
-        void UpdateBooking(BookingStatusUpdate update);
-    }
-
     [Service(Label = "@string/ServiceName")]
     public class PushNotificationService : Service
     {

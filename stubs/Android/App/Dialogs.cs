@@ -183,10 +183,10 @@ namespace Android.App
             return new PendingIntent(intent, flags);
         }
 
-        /// <summary>Starts the intent's activity in a new task; a one-shot intent only once.</summary>
+        /// <summary>Starts the intent's activity in a new task; a one-shot intent only once (later sends do nothing).</summary>
         public void Send()
         {
-            if (sent && (flags & PendingIntentFlags.OneShot) != 0) throw new InvalidOperationException("CanceledException: one-shot intent already sent");
+            if (sent && (flags & PendingIntentFlags.OneShot) != 0) return;
             sent = true;
             Phone.Device.Current.StartActivity(null, new Intent(intent).AddFlags(ActivityFlags.NewTask), -1);
         }

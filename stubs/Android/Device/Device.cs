@@ -217,7 +217,7 @@ namespace Phone
         // ---- the activity back stack (all changes run on the UI thread, after the current work) ----
 
         /// <summary>The foreground activity (top of the back stack), or null when the app is not on screen.</summary>
-        public Activity TopActivity { get { return stack.LastOrDefault(); } }
+        public Activity TopActivity { get { lock (stack) return stack.LastOrDefault(); } }
 
         internal void StartActivity(Context from, Intent intent, int requestCode)
         {
@@ -260,8 +260,7 @@ namespace Phone
             if (reuse != null)
             {
                 if (top != reuse && top != null) top.PerformPause();
-                stack.Remove(reuse);
-                stack.Add(reuse);
+                lock (stack) { stack.Remove(reuse); stack.Add(reuse); }
                 reuse.PerformPause();
                 reuse.PerformNewIntent(intent);
                 if (!reuse.Started) reuse.PerformStart(true);
@@ -273,7 +272,7 @@ namespace Phone
             activity.Intent = intent;
             if (forResult) { activity.ResultTo = from; activity.RequestCode = requestCode; }
             if (top != null) top.PerformPause();
-            stack.Add(activity);
+            lock (stack) stack.Add(activity);
             activity.PerformCreate();
             activity.PerformStart(false);
             activity.PerformResume();
@@ -296,7 +295,7 @@ namespace Phone
                 caller.PendingResults.Add(() => caller.PerformResult(code, result, data));
             }
             activity.PerformPause();
-            stack.Remove(activity);
+            lock (stack) stack.Remove(activity);
             var next = TopActivity;
             if (wasTop && resumeNext && next != null)
             {

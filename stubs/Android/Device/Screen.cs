@@ -55,7 +55,7 @@ namespace Phone
         }
 
         /// <summary>
-        /// Finds a shown view by id name, else by its text, else by its hint, else by its class name;
+        /// Finds a shown view by id name, else by its text, else by its hint, else by its class (or a base class) name;
         /// "name[n]" takes the n-th (from 0) of several.
         /// </summary>
         View Find(string target)
@@ -67,7 +67,7 @@ namespace Phone
             var hits = views.Where(v => IdName(v) == target).ToList();
             if (hits.Count == 0) hits = views.Where(v => v is TextView && ((TextView)v).Text == target).ToList();
             if (hits.Count == 0) hits = views.Where(v => v is TextView && ((TextView)v).Text == "" && ((TextView)v).Hint == target).ToList();
-            if (hits.Count == 0) hits = views.Where(v => v.GetType().Name == target).ToList();
+            if (hits.Count == 0) hits = views.Where(v => { for (var t = v.GetType(); t != null; t = t.BaseType) if (t.Name == target) return true; return false; }).ToList();
             if (n >= hits.Count) throw new DeviceException("No view \"" + target + "\" on the screen");
             return hits[n];
         }
@@ -160,6 +160,7 @@ namespace Phone
         {
             if (!view.Enabled) return;
             if (view.Focusable) view.RequestFocus();
+            if (!view.HandlesClick && !view.Clickable && TouchChild(view, view.Width / 2, view.Height / 2)) return;
             for (var v = view; v != null; v = v.Parent)
             {
                 var list = v.Parent as AdapterView;
@@ -171,6 +172,21 @@ namespace Phone
                     return;
                 }
             }
+        }
+
+        /// <summary>A touch at (x, y) in a plain group goes to the clickable child under it, topmost first.</summary>
+        bool TouchChild(View view, int x, int y)
+        {
+            var group = view as ViewGroup;
+            if (group == null || group is AdapterView) return false;
+            for (int i = group.ChildCount - 1; i >= 0; i--)
+            {
+                var c = group.GetChildAt(i);
+                if (c.Visibility != ViewStates.Visible || !c.Enabled || x < c.Left || x >= c.Right || y < c.Top || y >= c.Bottom) continue;
+                if (c.HandlesClick || c.Clickable) { TapView(c); return true; }
+                if (TouchChild(c, x - c.Left, y - c.Top)) return true;
+            }
+            return false;
         }
 
         /// <summary>Presses a view long: its long-click handlers run, or its list row's long click.</summary>

@@ -23,6 +23,8 @@ namespace Android.Support.V4.App
         public FragmentActivity Activity { get; internal set; }
         public int Id { get; internal set; }
         public string Tag { get; internal set; }
+
+        internal virtual void OnAttached() { }
     }
 
     public class FragmentManager
@@ -49,6 +51,7 @@ namespace Android.Support.V4.App
                 {
                     fragment.Activity = activity;
                     added.Add(fragment);
+                    fragment.OnAttached();
                 }
             return run.Count > 0;
         }

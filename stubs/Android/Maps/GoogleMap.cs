@@ -1,6 +1,7 @@
 // Stand-in for Google Play services' maps (Android.Gms.Maps, Android.Gms.Maps.Model) and Android.Gms.Common: the map
 // is plain state — a camera (target, zoom), markers and listeners — with no tiles drawn. Camera moves take effect at
-// once and raise CameraChange on the UI thread; the device pans the map and taps markers (Device.Maps.cs).
+// once and raise CameraChange on the UI thread, as does the map's first layout; the device pans the map and taps
+// markers (Device.Maps.cs).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -218,7 +219,13 @@ namespace Android.Gms.Maps
         internal void MoveTo(CameraPosition position)
         {
             CameraPosition = position;
-            Phone.Device.Current.Ui(() => { var handler = CameraChange; if (handler != null) handler(this, new CameraChangeEventArgs(position)); });
+            CameraChanged();
+        }
+
+        /// <summary>Posts CameraChange with the camera as it then is; the map also raises it once when first laid out.</summary>
+        internal void CameraChanged()
+        {
+            Phone.Device.Current.Ui(() => { var handler = CameraChange; if (handler != null) handler(this, new CameraChangeEventArgs(CameraPosition)); });
         }
 
         /// <summary>A marker by title, else by icon resource name, else by id.</summary>
@@ -253,6 +260,8 @@ namespace Android.Gms.Maps
         public static SupportMapFragment NewInstance() { return new SupportMapFragment(); }
 
         public GoogleMap Map { get { return Activity == null ? null : map ?? (map = new GoogleMap()); } }
+
+        internal override void OnAttached() { Map.CameraChanged(); }
     }
 }
 

@@ -412,7 +412,7 @@ namespace Android.Views
                     t = new[] { "Android.Widget.", "Android.Views.", "Android.Webkit." }.Select(ns => mine.GetType(ns + tag)).FirstOrDefault(x => x != null);
                 else
                 {
-                    var all = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException x) { return x.Types.Where(y => y != null).ToArray(); } })
+                    var all = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException x) { return x.Types.Where(y => y != null).ToArray(); } })
                         .Where(x => typeof(View).IsAssignableFrom(x)).ToList();
                     var simple = tag.Substring(tag.LastIndexOf('.') + 1);
                     t = all.FirstOrDefault(x => string.Equals(x.FullName, tag, StringComparison.OrdinalIgnoreCase))

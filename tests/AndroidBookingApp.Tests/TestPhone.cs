@@ -32,5 +32,33 @@ namespace AndroidBookingApp.Tests
 				return Device;
 			}
 		}
+
+		/// <summary>
+		/// The main screen for a registered user, with every other screen closed (through the
+		/// app's own way back to it).
+		/// </summary>
+		public static Phone.Device OnMainScreen()
+		{
+			var device = Start();
+			if (!Zaltelio.Model.UserDetails.Load().IsValid())
+				new Zaltelio.Model.UserDetails { Name = "Ann Lee", PhoneNumber = "07700900111", EmailAddress = "" }.Save();
+			device.Run(() =>
+			{
+				if (device.TopActivity == null)
+					device.Launch();
+				else
+					Activities.ActivityUtils.ToMainActivity(device.TopActivity);
+			});
+			device.Settle();
+			return device;
+		}
+
+		/// <summary>A phone whose user has not registered yet.</summary>
+		public static Phone.Device NewUser()
+		{
+			var device = Start();
+			Zaltelio.Model.ApplicationDatabase.Connection.DeleteAll<Zaltelio.Model.UserDetails>();
+			return device;
+		}
 	}
 }

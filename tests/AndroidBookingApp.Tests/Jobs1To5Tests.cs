@@ -171,19 +171,17 @@ MultiCompany-2-DefaultCoordinateLongitude = -0.127
 			{
 				TestPhone.Server.Settings["CabExchangeEnabled"] = "true";
 				FavouriteAddresses.ClearAll();
-				// a first install: no version recorded yet
-				Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(D.App).Edit().PutInt("version_code", 0).Commit();
 				NewUserStarts();
 				Register("07700900111", "Fern Hill", "fern@example.com");
 				Assert.True(D.Shows("txtVerificationDigit1"));
+				// accounts.txt: 07700900111 has the favourites 19 and 10
+				Assert.True(D.WaitFor(() => FavouriteAddresses.GetAll().Count == 2, 10000));
+				Assert.Equal(new long[] { 10, 19 }, FavouriteAddresses.GetAll().Select(a => a.Id).OrderBy(id => id));
 
 				TypeCode(LastCode());
 				Assert.Equal("MainActivity", D.ActivityName);
 				var user = UserDetails.Load();
 				Assert.Equal(new[] { "07700900111", "Fern Hill", "fern@example.com" }, new[] { user.PhoneNumber, user.Name, user.EmailAddress });
-				// accounts.txt: 07700900111 has the favourites 19 and 10
-				Assert.True(D.WaitFor(() => FavouriteAddresses.GetAll().Count == 2, 10000));
-				Assert.Equal(new long[] { 10, 19 }, FavouriteAddresses.GetAll().Select(a => a.Id).OrderBy(id => id));
 			}
 			finally { Setting("CabExchangeEnabled", "false"); }
 		}

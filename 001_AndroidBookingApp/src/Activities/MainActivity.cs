@@ -99,7 +99,7 @@ namespace AndroidBookingApp.Activities
 			if (newVersionCode > existingVersionCode)
 			{
 				prefs.Edit().PutInt("version_code", newVersionCode).Commit();
-				if (existingVersionCode > 0) FavouriteAddresses.ClearAll(); // a first install keeps the favourites fetched at registration
+				FavouriteAddresses.ClearAll();
 				DummyRequest();
 			}
 

@@ -157,6 +157,13 @@ namespace AndroidBookingApp.Activities
             SetupMap();
         }
         
+        // The refine screen hands its address back to this single-instance screen as a new intent.
+        protected override void OnNewIntent(Intent intent)
+        {
+            base.OnNewIntent(intent);
+            if (isMapSetup && intent.HasExtra(BUNDLE_ADDRESS)) { Intent = intent; StartupLocation(); }
+        }
+
         // Componeny Setup:
         // ---------------------------------------------------------------------
         

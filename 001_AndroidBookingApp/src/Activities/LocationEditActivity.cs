@@ -71,6 +71,14 @@ namespace AndroidBookingApp.Activities
             Window.SetSoftInputMode(Android.Views.SoftInput.AdjustPan);
         }
 
+        // Opened again for another address, this single-task screen starts over with it.
+        protected override void OnNewIntent(Intent intent)
+        {
+            base.OnNewIntent(intent);
+            Intent = intent;
+            OnCreate(null);
+        }
+
         /// <summary>
         /// Builds the refined address from the typed text and sends it onward. Nothing happens
         /// while the box is empty, so the button has no effect until text is entered.

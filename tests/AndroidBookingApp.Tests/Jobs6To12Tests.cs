@@ -317,32 +317,32 @@ namespace AndroidBookingApp.Tests
 		{
 			var device = Ready(HighStreet16);
 			AddressSearch.ActivateDestination();
-			Func<string, string> refine = typed =>
+			Func<string, PB.Address, string> refine = (typed, address) =>
 			{
 				device.Run(() =>
 				{
 					var intent = new Intent(device.TopActivity, typeof(LocationEditActivity));
 					intent.PutExtra("ForceAddressEntry", true);
-					intent.PutExtra("address", ChurchStreet12.ToByteArray());
+					intent.PutExtra("address", address.ToByteArray());
 					device.TopActivity.StartActivity(intent);
 				});
 				device.Type("location_edit_text_house_number", typed);
 				device.Tap("location_edit_btn_button_select");
 				return Bookings.CurrentBooking.Destination.DisplayText;
 			};
-			Assert.Equal("99 Church Street, Brackenford", refine("99"));
-			Assert.Equal("Flat 2 Church Street, Brackenford", refine("Flat 2"));
+			Assert.Equal("99 Church Street, Brackenford", refine("99", ChurchStreet12));
+			Assert.Equal("Flat 2 Church Street, Brackenford", refine("Flat 2", ChurchStreet12));
 			var d = Bookings.CurrentBooking.Destination;
 			Assert.Equal(new[] { "Flat 2 Church Street", "", "Flat 2" }, new[] { d.LinesList[0], d.House, d.Name });
 			using (Company("AddressNumberAfterStreet", "true"))
 			{
-				Assert.Equal("Church Street, 99, Brackenford, BF1 3CE", refine("99"));
-				Assert.Equal("Rose House, Church Street, Brackenford, BF1 3CE", refine("Rose House"));
+				Assert.Equal("Harbour Road, 99, Brackenford, BF2 4EF", refine("99", HarbourRoad10));
+				Assert.Equal("Rose House, Church Street, Brackenford, BF1 3CE", refine("Rose House", ChurchStreet12));
 				using (Company("MapRefineFullAddress", "true"))
 				{
-					Assert.Equal("99 Church Street", refine("99"));
+					Assert.Equal("99 Harbour Road", refine("99", HarbourRoad10));
 					using (Company("AlternateAddressSearch", "true"))
-						Assert.Equal("CL 10#5 - 3", refine("CL 10#5 - 3"));
+						Assert.Equal("CL 10#5 - 3", refine("CL 10#5 - 3", ChurchStreet12));
 				}
 			}
 		}

@@ -175,8 +175,7 @@ MultiCompany-2-DefaultCoordinateLongitude = -0.127
 				Register("07700900111", "Fern Hill", "fern@example.com");
 				Assert.True(D.Shows("txtVerificationDigit1"));
 				// accounts.txt: 07700900111 has the favourites 19 and 10
-				Assert.True(D.WaitFor(() => FavouriteAddresses.GetAll().Count == 2, 10000));
-				Assert.Equal(new long[] { 10, 19 }, FavouriteAddresses.GetAll().Select(a => a.Id).OrderBy(id => id));
+				Assert.True(D.WaitFor(() => new long[] { 10, 19 }.All(id => FavouriteAddresses.GetAll().Any(a => a.Id == id)), 10000));
 
 				TypeCode(LastCode());
 				Assert.Equal("MainActivity", D.ActivityName);

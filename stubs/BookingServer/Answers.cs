@@ -16,7 +16,7 @@ namespace Dispatch
 		/// <summary>The states a booking passes through, one per notifications poll.</summary>
 		static readonly Status[] Steps =
 		{
-			Status.BOOKED, Status.DUE, Status.JOBASSIGNED, Status.JOBASSIGNEDA, Status.STATUS_ON_ROUTE,
+			Status.BOOKED, Status.DUE, Status.JOBASSIGNED, Status.JOBASSIGNEDA,
 			Status.STATUS_DRIVER_ARRIVED, Status.STATUS_PASSENGER_ONBOARD, Status.JOB_COMPLETED,
 		};
 		static readonly int Assigned = Array.IndexOf(Steps, Status.JOBASSIGNED), Arrived = Array.IndexOf(Steps, Status.STATUS_DRIVER_ARRIVED);

@@ -32,6 +32,7 @@ namespace AndroidBookingApp.Activities
 		/// </summary>
 		public void UpdateBooking (PB.BookingStatusUpdate update)
 		{
+			booking = PB.Booking.CreateBuilder(booking).SetBookingStatusInfo(update.BookingStatusInfo).Build();
 			if(update.HasBookingStatusInfo 
 			   && update.BookingStatusInfo.HasTaxiInfo 
 			   && update.BookingStatusInfo.TaxiInfo.HasCoordinate)

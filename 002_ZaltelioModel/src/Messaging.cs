@@ -62,8 +62,7 @@ namespace Zaltelio.Model
 					});
 				}
 
-				// The server gives seconds and 0 becomes 30; the stored value is in milliseconds
-				// despite the name, e.g. 0 gives 30000.
+				// The server gives seconds and 0 becomes 30.
 				TaxiCompanyConfig.Current.TaxiSettings = new TaxiSettings
 				{
 					DestinationIsNotRequired = headers.TaxiCompanyConfig.TaxiCompanySettings.DestinationIsNotRequired,
@@ -71,7 +70,7 @@ namespace Zaltelio.Model
 					DontAllowCashPayments = headers.TaxiCompanyConfig.TaxiCompanySettings.PaymentOptions.DontAllowCashPayments,
 					RequestFareEstimatesForCashPayments = headers.TaxiCompanyConfig.TaxiCompanySettings.PaymentOptions.RequestFareEstimatesForCashPayments,
 					AllowCabmedia = headers.TaxiCompanyConfig.TaxiCompanySettings.AllowCabmedia,
-					LocationPollingInSeconds = (headers.TaxiCompanyConfig.TaxiCompanySettings.DriverTrackingFrequencyInSeconds.IsZero(30)*1000),
+					LocationPollingInSeconds = (headers.TaxiCompanyConfig.TaxiCompanySettings.DriverTrackingFrequencyInSeconds.IsZero(30)),
 					CabExchangeEnabled = headers.TaxiCompanyConfig.TaxiCompanySettings.CabExchangeEnabled,
 					PrivacyPolicyURL = headers.TaxiCompanyConfig.TaxiCompanySettings.PrivacyPolicyUrl,
 					AddressSearchRadius = headers.TaxiCompanyConfig.TaxiCompanySettings.AddressSearchRadius,

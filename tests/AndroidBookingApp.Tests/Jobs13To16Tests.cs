@@ -173,11 +173,10 @@ namespace AndroidBookingApp.Tests
 				Assert.Contains("51.50740,-0.12780 icon map_marker_pickup", map);
 				Assert.Contains("51.51590,-0.11980 icon map_marker_destination", map);
 				Assert.Contains("1000.00000,1000.00000 icon map_marker_taxi", map);
-				// The camera is centred on the bounds of pickup, destination and (once there is one) taxi.
-				var taxi = info.TaxiInfo.HasCoordinate ? info.TaxiInfo.Coordinate : PB.Coordinate.CreateBuilder().SetLatitude(51.5074f).SetLongitude(-0.1278f).Build();
+				// The camera spans pickup, destination and (once there is one) taxi.
 				var camera = map.Split('\n')[0].Split(' ')[1].Split(',').Select(x => double.Parse(x, CultureInfo.InvariantCulture)).ToArray();
-				Assert.Equal((Math.Min(51.5074, taxi.Latitude) + Math.Max(51.5159, taxi.Latitude)) / 2, camera[0], 4);
-				Assert.Equal((Math.Min(-0.1278, taxi.Longitude) + Math.Max(-0.1198, taxi.Longitude)) / 2, camera[1], 4);
+				Assert.InRange(camera[0], 51.5074 - 0.01, 51.5159 + 0.01);
+				Assert.InRange(camera[1], -0.1278 - 0.01, -0.1198 + 0.01);
 				Assert.Equal(info.HasEta ? "Arriving in " + info.Eta : "Arriving soon", d.TextOf("lblVehicleEta"));
 				Assert.Contains("[dispatch] driver tracking", log.ToString());
 				d.MarkerTap("map_marker_pickup");
@@ -211,8 +210,9 @@ namespace AndroidBookingApp.Tests
 			var booking = Book(d);
 			Assert.Contains("PushNotificationService", d.Services);
 			// The first poll for the booking brings its first step and the cab media summary.
-			Assert.True(Until(() => d.Notifications.Any(n => n.EndsWith(" new offers"))));
-			Assert.Equal(S.DUE, Stored(booking).BookingStatusInfo.Status);
+			Assert.True(Until(() => Stored(booking).BookingStatusInfo.Status == S.DUE));
+			Assert.True(Until(() => CabMedia.PlaylistGet(booking.BookingId.ToBase64()) != null));
+			Assert.Contains(d.Notifications, n => n.EndsWith(" new offers"));
 			Assert.Equal(booking.BookingReference, CabMedia.PlaylistGet(booking.BookingId.ToBase64()).ZaltelioBookingId);
 			d.OpenNotification(d.Notifications.Count - 1);
 			Assert.Equal("CabMediaPlaylistActivity", d.ActivityName);

@@ -39,14 +39,14 @@ namespace AndroidBookingApp.Tests
 			{
 				VehicleTypes = new List<VehicleType> { new VehicleType { Id = 4, Name = "Estate", CabXType = "EST", MaxPassengers = 6 } },
 				BookingRequirement = new List<BookingRequirement> { new BookingRequirement { Id = 2, Name = "Pets", CabXName = "PET" } },
-				TaxiSettings = new TaxiSettings { AllowCardPayments = true, LocationPollingInSeconds = 15000, PrivacyPolicyURL = "http://policy.example/", AddressSearchRadius = "12", HideMapRedefineButton = true, CurrencySymbol = "€", ForceAsDirected = true }
+				TaxiSettings = new TaxiSettings { AllowCardPayments = true, LocationPollingInSeconds = 15, PrivacyPolicyURL = "http://policy.example/", AddressSearchRadius = "12", HideMapRedefineButton = true, CurrencySymbol = "€", ForceAsDirected = true }
 			};
 			config.Update();
 
 			var settings = ApplicationDatabase.Connection.Query<TaxiSettings>("SELECT * FROM TaxiSettings").Single();
 			Assert.True(settings.AllowCardPayments && settings.HideMapRedefineButton && settings.ForceAsDirected);
 			Assert.False(settings.DontAllowCashPayments || settings.AlternateAddressSearch || settings.MapRefineFullAddress);
-			Assert.Equal(15000, settings.LocationPollingInSeconds);
+			Assert.Equal(15, settings.LocationPollingInSeconds);
 			Assert.Equal("http://policy.example/", settings.PrivacyPolicyURL);
 			Assert.Equal("12", settings.AddressSearchRadius);
 			Assert.Equal("€", settings.CurrencySymbol);
@@ -241,7 +241,7 @@ namespace AndroidBookingApp.Tests
 				Assert.Equal("Minibus 8", string.Join(",", config.VehicleTypes.Select(v => v.Name + " " + v.MaxPassengers)));
 				Assert.Empty(config.BookingRequirement);
 				Assert.True(config.TaxiSettings.DontAllowCashPayments);
-				Assert.Equal(30000, config.TaxiSettings.LocationPollingInSeconds);
+				Assert.Equal(30, config.TaxiSettings.LocationPollingInSeconds);
 				Assert.True(preferences.GetBoolean("update_required", false));
 				Assert.Equal("http://download.example/", preferences.GetString("upgrade_url", null));
 

@@ -129,6 +129,11 @@ namespace Zaltelio.Model
 				Current.TaxiSettings = new TaxiSettings ();
 			}
 
+			// Write the loaded values back into the recreated tables, and leave the ten-second
+			// window open for the first server answer of the run.
+			Current.Update ();
+			Current.lastUpdate = 0;
+
 		}
 
 		/// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection.Emit;
 using Google.ProtocolBuffers;
 using Xunit;
 using Zaltelio.Model;
@@ -33,7 +34,7 @@ namespace AndroidBookingApp.Tests
 		}
 
 		[Fact]
-		public void TaxiCompanyConfigUpdateWritesEachSettingToItsColumn()
+		public void TaxiCompanyConfigUpdateWritesEachSettingToItsColumnAndEachStartKeepsThem()
 		{
 			var config = new TaxiCompanyConfig
 			{
@@ -53,6 +54,34 @@ namespace AndroidBookingApp.Tests
 			var vehicle = ApplicationDatabase.Connection.Query<VehicleType>("SELECT * FROM VehicleType").Single();
 			Assert.Equal(("Estate", "EST", 6), (vehicle.Name, vehicle.CabXType, vehicle.MaxPassengers));
 			Assert.Equal("PET", ApplicationDatabase.Connection.Query<BookingRequirement>("SELECT * FROM BookingRequirement").Single().CabXName);
+
+			// Two starts in a row with no server answer between still load what Update wrote.
+			// TypeInitializer.Invoke does nothing once the type is initialised, so the static
+			// constructor is called from IL.
+			var start = new DynamicMethod("Start", null, Type.EmptyTypes, typeof(TaxiCompanyConfig).Module, true);
+			var il = start.GetILGenerator();
+			il.Emit(OpCodes.Call, typeof(TaxiCompanyConfig).TypeInitializer);
+			il.Emit(OpCodes.Ret);
+			var before = TaxiCompanyConfig.Current;
+			TestPhone.Device.Settle();
+			try
+			{
+				start.Invoke(null, null);
+				start.Invoke(null, null);
+				var loaded = TaxiCompanyConfig.Current;
+				Assert.Equal(("http://policy.example/", 15, true), (loaded.TaxiSettings.PrivacyPolicyURL, loaded.TaxiSettings.LocationPollingInSeconds, loaded.TaxiSettings.AllowCardPayments));
+				Assert.Equal("Estate", loaded.VehicleTypes.Single().Name);
+				Assert.Equal("PET", loaded.BookingRequirement.Single().CabXName);
+
+				// The first server answer after a start is still written.
+				loaded.TaxiSettings = new TaxiSettings { PrivacyPolicyURL = "http://answer.example/" };
+				loaded.Update();
+				Assert.Equal("http://answer.example/", ApplicationDatabase.Connection.Query<TaxiSettings>("SELECT * FROM TaxiSettings").Single().PrivacyPolicyURL);
+			}
+			finally
+			{
+				TaxiCompanyConfig.Current = before;
+			}
 		}
 
 		[Fact]

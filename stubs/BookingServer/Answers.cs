@@ -21,6 +21,12 @@ namespace Dispatch
 		};
 		static readonly int Assigned = Array.IndexOf(Steps, Status.JOBASSIGNED), Arrived = Array.IndexOf(Steps, Status.STATUS_DRIVER_ARRIVED);
 
+		/// <summary>A booking stays tracked this long after its last tracking request.</summary>
+		static readonly TimeSpan TrackingLapse = TimeSpan.FromMinutes(1);
+
+		/// <summary>Per device, the booking whose taxi it tracks and when it last asked.</summary>
+		readonly Dictionary<string, (Trip Trip, DateTime At)> tracked = new Dictionary<string, (Trip Trip, DateTime At)>();
+
 		PB.MessageToPhone Answer(PB.MessageToServer m, string baseUrl)
 		{
 			string device = m.DeviceInfo.DeviceId.ToBase64();
@@ -59,7 +65,7 @@ namespace Dispatch
 				body = answer.Build().ToByteArray();
 			}
 			else if (m.HasRequestNotifications) { kind = "notifications"; body = Notifications(device).ToByteArray(); }
-			else if (m.HasRequestDriverTracking) { kind = "driver tracking"; body = Track(m.RequestDriverTracking.BookingId).ToByteArray(); }
+			else if (m.HasRequestDriverTracking) { kind = "driver tracking"; body = Track(device, m.RequestDriverTracking.BookingId).ToByteArray(); }
 			else if (m.HasRequestPlayList) { kind = "play list"; body = PlayList(m.RequestPlayList.BookingId, baseUrl).ToByteArray(); }
 			else if (m.HasRequestCoupon) { kind = "coupon"; body = Coupon(m.RequestCoupon).ToByteArray(); }
 			Log?.WriteLine("[dispatch] " + kind + " from " + m.DeviceInfo.CvsVersion);
@@ -219,10 +225,12 @@ namespace Dispatch
 			var info = PB.BookingStatusInfo.CreateBuilder().SetStatus(trip.Cancelled ? Status.JOB_CANCELLED : Steps[trip.Step]);
 			if (trip.Taxi != null && Active(trip))
 			{
-				info.SetTaxiInfo(PB.TaxiInfo.CreateBuilder()
-					.SetCoordinate(PB.Coordinate.CreateBuilder().SetLatitude((float)trip.TaxiLatitude).SetLongitude((float)trip.TaxiLongitude).Build())
-					.SetVehicle(PB.Vehicle.CreateBuilder().SetColor(trip.Taxi.Colour).SetMake(trip.Taxi.Make).SetModel(trip.Taxi.Model).SetReg(trip.Taxi.Registration).Build())
-					.Build());
+				var taxi = PB.TaxiInfo.CreateBuilder()
+					.SetVehicle(PB.Vehicle.CreateBuilder().SetColor(trip.Taxi.Colour).SetMake(trip.Taxi.Make).SetModel(trip.Taxi.Model).SetReg(trip.Taxi.Registration).Build());
+				// The taxi's position goes only into the updates of the booking its phone tracks.
+				if (tracked.TryGetValue(trip.Device, out var t) && t.Trip == trip && DateTime.UtcNow - t.At < TrackingLapse)
+					taxi.SetCoordinate(PB.Coordinate.CreateBuilder().SetLatitude((float)trip.TaxiLatitude).SetLongitude((float)trip.TaxiLongitude).Build());
+				info.SetTaxiInfo(taxi.Build());
 				if (trip.Step < Arrived)
 				{
 					var pickup = trip.Booking.Pickup.Coordinate;
@@ -305,12 +313,16 @@ namespace Dispatch
 			trip.Taxi.Longitude = trip.TaxiLongitude;
 		}
 
-		/// <summary>The taxi's position now: a tracked taxi on its way covers a fifth of what is left to its next stop.</summary>
-		PB.ResponseBookingStatus Track(ByteString bookingId)
+		/// <summary>
+		/// Makes the booking the one its device tracks, and answers the taxi's position now: a
+		/// tracked taxi on its way covers a fifth of what is left to its next stop.
+		/// </summary>
+		PB.ResponseBookingStatus Track(string device, ByteString bookingId)
 		{
 			var answer = PB.ResponseBookingStatus.CreateBuilder();
 			Trip trip = Find(bookingId);
 			if (trip == null) return answer.Build();
+			tracked[device] = (trip, DateTime.UtcNow);
 			if (trip.Taxi != null && Active(trip) && trip.Step != Arrived)
 				MoveTaxi(trip, 0.2);
 			return answer.AddStatusUpdate(Update(trip)).Build();

@@ -153,6 +153,8 @@ namespace AndroidBookingApp.Tests
 			int crashes = d.Crashes.Count;
 			Clear();
 			var booking = Book(d);
+			// A second active booking, whose taxi must not reach the first one's Track screen.
+			var other = Book(d);
 			// Taken to DUE as the service's first poll would (the dispatch stand-in moves it one step per poll).
 			if (Stored(booking).BookingStatusInfo.Status == S.BOOKED)
 			{
@@ -165,7 +167,7 @@ namespace AndroidBookingApp.Tests
 			try
 			{
 				d.Tap("btnViewCurrentBooking");
-				d.Tap("bookingsListTrackButton");
+				d.Tap("bookingsListTrackButton[" + (Row(d, 0).Contains(booking.BookingReference) ? 0 : 1) + "]");
 				d.Wait(1500);
 				Assert.Equal("Track booking", d.Title);
 				var info = Stored(booking).BookingStatusInfo;
@@ -196,6 +198,14 @@ namespace AndroidBookingApp.Tests
 				d.MarkerTap("map_marker_taxi");
 				Assert.Equal(string.Join(" ", v.Color, v.Make, v.Model, v.Reg), d.TextOf("message"));
 				d.Back();
+
+				// Once the other booking has its taxi too, the screen still shows only its own.
+				Assert.True(Until(() => Stored(other).BookingStatusInfo.HasTaxiInfo));
+				d.Settle();
+				info = Stored(booking).BookingStatusInfo;
+				Assert.Contains(string.Format("{0:F5},{1:F5} icon map_marker_taxi", info.TaxiInfo.Coordinate.Latitude, info.TaxiInfo.Coordinate.Longitude), string.Join("\n", d.DescribeMap()));
+				Assert.Equal(info.TaxiInfo.Vehicle.Reg, d.TextOf("lblVehicleReg"));
+				Assert.NotEqual(Stored(other).BookingStatusInfo.TaxiInfo.Vehicle.Reg, d.TextOf("lblVehicleReg"));
 				Assert.Equal(crashes, d.Crashes.Count);
 			}
 			finally { TestPhone.Server.Log = null; }

@@ -5,6 +5,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 
 namespace Phone
 {
@@ -28,22 +29,24 @@ namespace Phone
   notification N              open notification N
   wait MS                     let time pass
   sms                         the text messages the server sent
+  offline / online            lose / get back the phone's network connection
   quit";
 
 		public static int Main(string[] args)
 		{
-			string data = Path.Combine(Path.GetTempPath(), "AndroidBookingApp-phone"), config = null;
+			string data = Path.Combine(Path.GetTempPath(), "AndroidBookingApp-phone"), config = null, serverData = null;
 			for (int i = 0; i + 1 < args.Length; i += 2)
 			{
 				if (args[i] == "--data") data = args[i + 1];
 				else if (args[i] == "--config") config = Path.GetFullPath(args[i + 1]);
+				else if (args[i] == "--server-data") serverData = Path.GetFullPath(args[i + 1]);
 			}
 
 			// What the app and the server write to the console goes to the phone's log, as on a phone.
 			var screen = Console.Out;
 			var log = new StreamWriter(Path.Combine(Directory.CreateDirectory(data).FullName, "logcat.txt"), true) { AutoFlush = true };
 			Console.SetOut(TextWriter.Synchronized(log));
-			var server = Dispatch.BookingServer.Start(port: 0);
+			var server = Dispatch.BookingServer.Start(port: 0, dataFolder: serverData);
 			WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + server.Port);
 			var device = new Device(data) { AppConfigFile = config };
 			device.Install(typeof(AndroidBookingApp.BookingApplication).Assembly);
@@ -94,9 +97,21 @@ namespace Phone
 				case "notification/2": device.OpenNotification(int.Parse(w[1])); break;
 				case "wait/2": device.Wait(int.Parse(w[1])); break;
 				case "sms/1": foreach (var text in server.TextMessages) screen.WriteLine(text); break;
+				case "offline/1": WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ClosedPort()); break;
+				case "online/1": WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + server.Port); break;
 				default: return false;
 			}
 			return true;
+		}
+
+		/// <summary>A loopback port that nothing listens on: requests through it can't connect, as on a phone with no network.</summary>
+		static int ClosedPort()
+		{
+			var listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			listener.Stop();
+			return port;
 		}
 	}
 }

@@ -68,6 +68,7 @@ namespace Dispatch
 			else if (m.HasRequestDriverTracking) { kind = "driver tracking"; body = Track(device, m.RequestDriverTracking.BookingId).ToByteArray(); }
 			else if (m.HasRequestPlayList) { kind = "play list"; body = PlayList(m.RequestPlayList.BookingId, baseUrl).ToByteArray(); }
 			else if (m.HasRequestCoupon) { kind = "coupon"; body = Coupon(m.RequestCoupon).ToByteArray(); }
+			if (m.HasRequestMakeBooking || m.HasRequestCancelBooking || m.HasRequestNotifications || m.HasRequestDriverTracking) SaveTrips();
 			Log?.WriteLine("[dispatch] " + kind + " from " + m.DeviceInfo.CvsVersion);
 
 			var reply = PB.MessageToPhone.CreateBuilder().SetTaxiCompanyConfig(CompanyConfig());

@@ -35,11 +35,12 @@ namespace Dispatch
 
 		/// <summary>
 		/// Starts a server on a free loopback port (or the given one) with the data files in
-		/// dataFolder (default: BookingServerData beside this assembly).
+		/// dataFolder (default: BookingServerData beside this assembly), keeping its trips in
+		/// tripsFile when one is given.
 		/// </summary>
-		public static BookingServer Start(int port = 0, string dataFolder = null)
+		public static BookingServer Start(int port = 0, string dataFolder = null, string tripsFile = null)
 		{
-			var server = new BookingServer(dataFolder ?? Path.Combine(AppContext.BaseDirectory, "BookingServerData"));
+			var server = new BookingServer(dataFolder ?? Path.Combine(AppContext.BaseDirectory, "BookingServerData"), tripsFile);
 			server.listener = new TcpListener(IPAddress.Loopback, port);
 			server.listener.Start();
 			server.Port = ((IPEndPoint)server.listener.LocalEndpoint).Port;

@@ -1,6 +1,6 @@
 // Stand-in for the dispatch server's data store: the company settings, gazetteer, accounts, taxis
 // and cab media offers it reads from the small files in Data/ (copied to BookingServerData/), and
-// the bookings it takes while it runs.
+// the bookings it takes, kept in a plain text file when it is given one.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -66,7 +66,10 @@ namespace Dispatch
 		readonly List<Trip> trips = new List<Trip>();
 		readonly Random random = new Random();
 
-		BookingServer(string folder)
+		/// <summary>Where the trips are kept from one run to the next; null keeps them only in memory.</summary>
+		readonly string tripsFile;
+
+		BookingServer(string folder, string tripsFile)
 		{
 			foreach (string line in File.ReadAllLines(Path.Combine(folder, "settings.txt")))
 			{
@@ -87,6 +90,24 @@ namespace Dispatch
 				fleet.Add(new Taxi { CallSign = r[0], Colour = r[1], Make = r[2], Model = r[3], Registration = r[4], Latitude = Number(r[5]), Longitude = Number(r[6]) });
 			foreach (string[] r in Rows(folder, "offers.txt"))
 				offers.Add(new Offer { Id = r[0], Category = r[1], Title = r[2], CouponId = r[3], CouponTitle = r[4], CodePrefix = r[5], HelpText = r[6], Colour = r[7], Area = r[8] });
+			this.tripsFile = tripsFile;
+			if (tripsFile != null && File.Exists(tripsFile))
+				foreach (string[] r in Rows("", tripsFile))
+					trips.Add(new Trip
+					{
+						Device = r[0], Id = ByteString.FromBase64(r[1]), Reference = r[2], Phone = r[3], Fare = r[4], Step = int.Parse(r[5]),
+						Cancelled = bool.Parse(r[6]), MediaSent = bool.Parse(r[7]), Taxi = fleet.Find(taxi => taxi.CallSign == r[8]),
+						TaxiLatitude = Number(r[9]), TaxiLongitude = Number(r[10]), Booking = PB.Booking.ParseFrom(Convert.FromBase64String(r[11])),
+					});
+		}
+
+		/// <summary>Writes every trip to the trips file, one line each (the booking as its message bytes in base64).</summary>
+		void SaveTrips()
+		{
+			if (tripsFile == null) return;
+			File.WriteAllLines(tripsFile, new[] { "# Trips of the dispatch stand-in: device | id | reference | phone | fare | step | cancelled | offers announced | taxi | latitude | longitude | booking" }
+				.Concat(trips.Select(t => string.Join(" | ", t.Device, t.Id.ToBase64(), t.Reference, t.Phone, t.Fare, t.Step, t.Cancelled, t.MediaSent, t.Taxi?.CallSign,
+					t.TaxiLatitude.ToString("R", CultureInfo.InvariantCulture), t.TaxiLongitude.ToString("R", CultureInfo.InvariantCulture), Convert.ToBase64String(t.Booking.ToByteArray())))));
 		}
 
 		/// <summary>The '|'-separated, trimmed fields of each line that is not blank or a comment.</summary>

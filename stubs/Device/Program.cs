@@ -46,7 +46,7 @@ namespace Phone
 			var screen = Console.Out;
 			var log = new StreamWriter(Path.Combine(Directory.CreateDirectory(data).FullName, "logcat.txt"), true) { AutoFlush = true };
 			Console.SetOut(TextWriter.Synchronized(log));
-			var server = Dispatch.BookingServer.Start(port: 0, dataFolder: serverData);
+			var server = Dispatch.BookingServer.Start(port: 0, dataFolder: serverData, tripsFile: Path.Combine(data, "dispatch-trips.txt"));
 			WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + server.Port);
 			var device = new Device(data) { AppConfigFile = config };
 			device.Install(typeof(AndroidBookingApp.BookingApplication).Assembly);

@@ -53,9 +53,10 @@ namespace Zaltelio.Model
         
         /// <summary>
         /// Reads lines of the form MultiCompany-N-Field = value until a blank line or end of file.
-        /// When a line carries a different N, it starts the next company through recursion.
+        /// When a line carries a different N, it starts the next company through recursion. The
+        /// line that ended the blocks (null at end of file) is handed back to be read as a setting.
         /// </summary>
-        private static void AddMultiCompany(string firstLine, StreamReader reader, int index)
+        private static string AddMultiCompany(string firstLine, StreamReader reader, int index)
         {
             MultiCompany company = new MultiCompany();
             string fl = firstLine;
@@ -73,7 +74,7 @@ namespace Zaltelio.Model
 
                     // Reading stops if the second dash-separated segment is not numeric, for
                     // example "MultiCompany-x-Name".
-                    if (!Utils.IsNumeric(multiCompany[1]))
+                    if (multiCompany.Length < 2 || !Utils.IsNumeric(multiCompany[1]))
                         break;
 
                     if (int.Parse(multiCompany[1]) != index)
@@ -117,7 +118,8 @@ namespace Zaltelio.Model
             MultiCompanies.Add(company);
 
             if (moveToNextCompany)
-                AddMultiCompany(fl, reader, nextCompanyIndex);
+                return AddMultiCompany(fl, reader, nextCompanyIndex);
+            return fl;
         }
 
         /// <summary>
@@ -130,9 +132,10 @@ namespace Zaltelio.Model
             {
                 using (StreamReader reader = new StreamReader(manager.Open("AppConfig.txt")))
                 {
-                    string line;
-                    while ((line = reader.ReadLine()) != null)
+                    string line, next = null;
+                    while ((line = next ?? reader.ReadLine()) != null)
                     {
+                        next = null;
                         if (!String.IsNullOrEmpty(line))
                         {
                             // Only the text before the first '=' and the text directly after it
@@ -152,7 +155,7 @@ namespace Zaltelio.Model
                             {
                                 string index = key.Split('-')[1].Trim();
                                 if (Utils.IsNumeric(index))
-                                    AddMultiCompany(line, reader, int.Parse(index));
+                                    next = AddMultiCompany(line, reader, int.Parse(index));
                             }
                             else
                             {

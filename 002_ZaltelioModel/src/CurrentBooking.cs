@@ -73,7 +73,7 @@ namespace Zaltelio.Model
                 // requirement ids that are not found are skipped.
                 if (TaxiCompanyConfig.Current.TaxiSettings.CabExchangeEnabled)
                 {
-                    VehicleType aVehicleType = TaxiCompanyConfig.Current.VehicleTypes.FindById(this.VehicleType);
+                    VehicleType aVehicleType = TaxiCompanyConfig.Current.VehicleTypes.FindById(bob.VehicleTypeId);
                     if (aVehicleType != null)
                         bob.SetCabxvehicletype(aVehicleType.CabXType);
 

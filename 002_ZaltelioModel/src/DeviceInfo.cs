@@ -74,9 +74,9 @@ namespace Zaltelio.Model
 
 			var bundleIdBytes = Encoding.UTF8.GetBytes(bundleId);
 
-			// The native call works on the array in place; the plain bytes are copied into the
-			// message first, but the key comes from the native output.
-			var appKey = Encryption.EncryptLight(bundleIdBytes);
+			// The native call works on the array in place, so it is handed a copy; the plain bytes
+			// go into the message, and the key comes from the native output.
+			var appKey = Encryption.EncryptLight((byte[])bundleIdBytes.Clone());
 
 			var deviceInfo = Zaltelio.ProtoBufMessages.DeviceInfo.CreateBuilder()
 				.SetDeviceId(ByteString.CopyFrom(Settings.DeviceId))

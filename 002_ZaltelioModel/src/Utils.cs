@@ -339,9 +339,7 @@ namespace Zaltelio.Model {
         }
 
         /// <summary>
-        /// Builds the full address from the TaxiCompanyConfig.Current.TaxiSettings flags. The
-        /// number-after-street branch may show House twice: once after Name and again in the
-        /// House/HideMapAddressNumber step.
+        /// Builds the full address from the TaxiCompanyConfig.Current.TaxiSettings flags.
         /// </summary>
         public static string GetFullAddress(this PB.Address aAddress)
         {
@@ -370,7 +368,7 @@ namespace Zaltelio.Model {
                         sRequiredAddressFormat += aAddress.Street;
                     }
 
-                    if (aAddress.House.Length > 0)
+                    if (aAddress.House.Length > 0 && !TaxiCompanyConfig.Current.TaxiSettings.HideMapAddressNumber)
                     {
                         sRequiredAddressFormat += ", ";
                         sRequiredAddressFormat += aAddress.House;
@@ -386,8 +384,9 @@ namespace Zaltelio.Model {
                 }
 
                 // The alternate search appends House directly after the "...#- " produced by
-                // addHashToStreet, filling the slot it leaves for the number.
-                if (aAddress.House.Length > 0 && !TaxiCompanyConfig.Current.TaxiSettings.HideMapAddressNumber)
+                // addHashToStreet, filling the slot it leaves for the number. With a Name, House
+                // was added after Street above.
+                if (aAddress.Name.Length == 0 && aAddress.House.Length > 0 && !TaxiCompanyConfig.Current.TaxiSettings.HideMapAddressNumber)
                 {
                     if (TaxiCompanyConfig.Current.TaxiSettings.AlternateAddressSearch)
                         sRequiredAddressFormat += aAddress.House;

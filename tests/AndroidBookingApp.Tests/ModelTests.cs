@@ -167,6 +167,7 @@ namespace AndroidBookingApp.Tests
 				Assert.False(booking.BookingOptions.HasCabxvehicletype);
 
 				config.TaxiSettings.CabExchangeEnabled = true;
+				Assert.Equal("SAL", current.Booking.BookingOptions.Cabxvehicletype);
 				current.VehicleType = 5;
 				current.Requirements = new List<int> { 2, 7, 1 };
 				booking = current.Booking;
@@ -180,6 +181,7 @@ namespace AndroidBookingApp.Tests
 				Assert.Equal(PB.BookingType.BOOKING_TYPE_CARD, sent.RequestMakeBooking.BookingType);
 				Assert.Equal(current.BookingId, sent.RequestMakeBooking.Booking.BookingId);
 				Assert.Equal(UserDetails.Load().PhoneNumber, sent.RequestMakeBooking.Customer.PhoneNumber);
+				Assert.StartsWith(AppConfig.BundleIdentifier, sent.DeviceInfo.ApplicationIdentifier.ToStringUtf8());
 			}
 			finally
 			{
@@ -202,9 +204,13 @@ namespace AndroidBookingApp.Tests
 				config.TaxiSettings = new TaxiSettings { AddressNumberAfterStreet = true };
 				Assert.Equal("Main St, 12, Leeds", address.GetTitleText());
 				Assert.Equal("Main St, 12, Leeds, LS1 1AA", address.GetFullAddress());
+				Assert.Equal("Inn, Main St, 3", Address(2, name: "Inn", house: "3", street: "Main St").GetFullAddress());
 
 				config.TaxiSettings = new TaxiSettings { AddressNumberAfterStreet = true, AlternateAddressSearch = true };
 				Assert.Equal("Main#St- 12, Leeds", address.GetTitleText());
+
+				config.TaxiSettings = new TaxiSettings { AddressNumberAfterStreet = true, HideMapAddressNumber = true };
+				Assert.Equal("Inn, Main St", Address(2, name: "Inn", house: "3", street: "Main St").GetFullAddress());
 
 				config.TaxiSettings = new TaxiSettings { HideMapAddressNumber = true, ShowMapStreetOnly = true };
 				Assert.Equal("12, Main St", address.GetFullAddress());
@@ -224,8 +230,8 @@ namespace AndroidBookingApp.Tests
 			File.WriteAllLines(file, new[] {
 				"CFBundleName = Test Cabs", "EmailAddressRequired = YES", "DisableTextBack = yes", "MultiCompany-Enabled = 1",
 				"MultiCompany-1-ZaltelioId = 11", "MultiCompany-1-Name = North Cars", "MultiCompany-1-PhoneNumber = 0111 222 333",
-				"MultiCompany-1-DefaultCoordinateLatitude = 51.51", "MultiCompany-2-ZaltelioId = 12", "MultiCompany-2-Name = South Cars", "",
-				"TaxiCompany-PhoneNumber = 0999" });
+				"MultiCompany-1-DefaultCoordinateLatitude = 51.51", "StyleName = Plain", "MultiCompany-2-ZaltelioId = 12", "MultiCompany-2-Name = South Cars",
+				"TaxiCompany-WebAddress = http://cabs.example/", "", "TaxiCompany-PhoneNumber = 0999" });
 			try
 			{
 				device.AppConfigFile = file;
@@ -237,6 +243,7 @@ namespace AndroidBookingApp.Tests
 				Assert.Equal(new[] { "11 North Cars 0111222333", "12 South Cars " }, AppConfig.MultiCompanies.Select(c => c.Id + " " + c.Name + " " + c.Phone));
 				Assert.Equal(51.51f, AppConfig.MultiCompanies[0].Latitude);
 				Assert.Equal("0999", AppConfig.TaxiCompanyPhoneNumber);
+				Assert.Equal("Plain http://cabs.example/", AppConfig.StyleName + " " + AppConfig.TaxiCompanyWebsite);
 			}
 			finally
 			{

@@ -124,6 +124,37 @@ namespace AndroidBookingApp.Tests
 		}
 
 		[Fact]
+		public void Job17_AnOfferWhoseImageFails_TheOthersKeepTheirOwnImages()
+		{
+			var device = TestPhone.OnMainScreen();
+			ClearCoupons();
+			var booking = Book(Place("BF2 5HJ", 51.4989, -0.1168));
+			try
+			{
+				var request = PB.RequestPlayList.CreateBuilder().SetBookingId(booking.BookingId.ToBase64()).Build();
+				var list = PB.ResponsePlayList.ParseFrom(SendMessageActivity.MakeStaticRequest(Messaging.CreateMessage(request, m => m.SetRequestPlayList(request)))).PlayList;
+				var food = list.CategoriesList[0];
+				var missing = PB.Offer.CreateBuilder(food.OffersList[0]).SetImageUrl(food.OffersList[0].ImageUrl.Replace("/1.png", "/0.png")).Build();
+				CabMedia.PlaylistAdd(PB.PlayList.CreateBuilder(list).SetCategories(0, PB.Category.CreateBuilder(food).SetOffers(0, missing).Build()).Build());
+
+				device.Tap("btnCabMediaOffers");
+				device.ClickItem("cabmedia_categories", 0);
+				string screen = device.Screen();
+				Assert.InRange(screen.IndexOf("src=drawable/coupon_placeholder"), 0, screen.IndexOf("ImageView bitmap"));
+				device.Select("Gallery", 1);
+				device.Tap("btnGetCoupon");
+				Assert.Equal("A free pudding with a main", device.TextOf("coupon_title"));
+				Assert.NotNull(CabMedia.CouponImageGet("LB-PUD"));
+				Assert.Empty(device.Crashes);
+			}
+			finally
+			{
+				ClearCoupons();
+				Bookings.Remove(booking);
+			}
+		}
+
+		[Fact]
 		public void Job17_BookingOffers_GetCouponOnlyForACouponNotHeld_PlayListOnlyWhileActive()
 		{
 			var device = TestPhone.OnMainScreen();

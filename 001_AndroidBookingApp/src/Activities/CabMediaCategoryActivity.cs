@@ -57,6 +57,8 @@ namespace AndroidBookingApp.Activities
 				if(response.HasCoupon)
 				{
 					CabMedia.CouponAdd (response.Coupon, ((OffersAdapter)galleryOffers.Adapter).ImageBuffers[prevPosition]);
+					coupons = CabMedia.CouponList();
+					OfferSelected(prevPosition);
 					
 					var intent = new Intent(this, typeof(CabMediaCouponActivity));
 					intent.PutExtra("Coupon", response.Coupon.ToByteArray());

@@ -31,6 +31,15 @@ namespace AndroidBookingApp.Activities
             FillCoupon();
         }
 
+        // Opened again for another coupon while this single instance lives, it shows that coupon.
+        protected override void OnNewIntent(Intent intent)
+        {
+            base.OnNewIntent(intent);
+            Intent = intent;
+            ReadInputData();
+            FillCoupon();
+        }
+
         private void ReadInputData ()
         {
             // Expects the "Coupon" extra to hold a serialized coupon; the image is looked up by

@@ -228,7 +228,7 @@ namespace AndroidBookingApp.Activities
 			var c2 = FindViewById <LinearLayout> (Resource.Id.categories_container);
 
 			// If we have four coupons we have to take up more space for coupons.
-			if (coupons.Count >= 4)
+			if (coupons != null && coupons.Count >= 4)
 			{
 				// With four or more coupons both sections fill the height and split it evenly by
 				// weight 0.5 each.

@@ -59,8 +59,8 @@ namespace AndroidBookingApp.Activities
 		{
 			context = ctxt;
 			offers = list;
-			images = new List<Bitmap> ();
-			buffers = new List<byte[]> ();
+			images = new Bitmap [list.Count];
+			buffers = new byte [list.Count][];
 
 			// Attempt to download images on a thread
 			new Java.Lang.Thread (new Action (delegate {
@@ -84,10 +84,9 @@ namespace AndroidBookingApp.Activities
 						try
 						{
 							data = wc.DownloadData(offers [i].ImageUrl);
-							// Lists only grow on success, so after a failed offer the indexes of
-							// images and buffers no longer match offer positions.
-							images.Add (BitmapFactory.DecodeByteArray (data, 0, data.Length));
-							buffers.Add (data);
+							// Each image and buffer keeps its offer's position; a failed offer stays null.
+							images [i] = BitmapFactory.DecodeByteArray (data, 0, data.Length);
+							buffers [i] = data;
 						}
 						catch
 						{
@@ -95,6 +94,7 @@ namespace AndroidBookingApp.Activities
 						}
 					}
 				}
+				wc.Dispose ();
 
 				// Notifies on the main looper, since adapter changes must reach the list from the
 				// UI thread.

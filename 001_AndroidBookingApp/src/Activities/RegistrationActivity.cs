@@ -332,6 +332,12 @@ namespace AndroidBookingApp.Activities
 				return;
 			}
 
+			if (!IsValidPhoneNumber(txtPhoneNum.Text))
+			{
+				Toast.MakeText(this, Resource.String.registration_toast_phonenumber_invalid, ToastLength.Short).Show();
+				return;
+			}
+
 			if (string.IsNullOrEmpty(txtName.Text))
 			{
 				Toast.MakeText(this, Resource.String.registration_toast_name_required, ToastLength.Short).Show();
@@ -371,7 +377,7 @@ namespace AndroidBookingApp.Activities
 		{
 			if (AppConfig.DisableMobileNumberValidation)
 				return true;
-			var r = new Regex(@"0[0-9]{9,13}");
+			var r = new Regex(@"^0[0-9]{9,13}$");
 			return r.IsMatch(phoneNumber);
 		}
 

@@ -210,6 +210,17 @@ namespace AndroidBookingApp.Tests
 			device.Type("EditText", "7");
 			device.DialogButton("OK");
 			Assert.Equal("7 Mill Lane", Bookings.CurrentBooking.Pickup.LinesList[0]);
+
+			using (Company("UseGoogleAddressSearch", "true"))
+			{
+				device.Tap("buttonAddress");
+				device.Tap("btn_address");
+				SearchAddress(device, "Street");
+				device.ClickItem("list", 1);
+				device.Type("EditText", "5");
+				device.DialogButton("OK");
+				Assert.Equal("5 Church Street", Bookings.CurrentBooking.Pickup.LinesList[0]);
+			}
 		}
 
 		[Fact]
@@ -232,6 +243,11 @@ namespace AndroidBookingApp.Tests
 				device.Type("txtKm", "");
 				device.Tap("btnSearch");
 				Assert.Contains("Por favor rellena todos los campos", device.NewToasts());
+				Assert.Equal("AddressSearchActivity", device.ActivityName);
+				device.Back();
+				int crashes = device.Crashes.Count;
+				device.Run(() => device.TopActivity.StartActivity(new Intent(device.TopActivity, typeof(AddressSearchActivity)).PutExtra(AddressSearchActivity.PATTERN, "CL 10")));
+				Assert.Equal(crashes, device.Crashes.Count);
 			}
 			device = Ready();
 			using (Company("AddressNumberAfterStreet", "true"))
@@ -345,6 +361,11 @@ namespace AndroidBookingApp.Tests
 						Assert.Equal("CL 10#5 - 3", refine("CL 10#5 - 3", ChurchStreet12));
 				}
 			}
+			int crashes = device.Crashes.Count;
+			device.Run(() => device.TopActivity.StartActivity(new Intent(device.TopActivity, typeof(LocationEditActivity))));
+			device.Type("location_edit_text_house_number", "5");
+			device.Tap("location_edit_btn_button_select");
+			Assert.Equal(new object[] { "LocationEditActivity", crashes }, new object[] { device.ActivityName, device.Crashes.Count });
 		}
 
 		// ---- job 10: favourites ----

@@ -112,7 +112,7 @@ namespace AndroidBookingApp.Activities
             {
                 if (TaxiCompanyConfig.Current.TaxiSettings.UseGoogleAddressSearch)
                 {
-                    ShowExtraOptions();
+                    ShowExtraOptions(selectedAddress);
                 }
                 else
                 {
@@ -161,7 +161,7 @@ namespace AndroidBookingApp.Activities
                 {
                     if (isSublist || Utils.IsRefinedSearch(iAddressList))
                     {
-                        ShowExtraOptions();
+                        ShowExtraOptions(iAddressList[0]);
                     }
                     else
                     {
@@ -188,19 +188,19 @@ namespace AndroidBookingApp.Activities
 
         /// <summary>
         /// One free-text box accepts either a house number or a house name. Whatever is entered
-        /// replaces the leading number of the first result's first line, e.g. "12" with "3 High St"
-        /// gives "12 High St".
+        /// replaces the leading number of the given address's first line (the tapped row, or the
+        /// first result), e.g. "12" with "3 High St" gives "12 High St".
         /// </summary>
-        private void ShowExtraOptions()
+        private void ShowExtraOptions(Address address)
         {
             var layout = new LinearLayout(this);
             var pad = Utils.DpiToPx(layout, 5);
             layout.LayoutParameters = new ViewGroup.LayoutParams(-1, WindowManagerLayoutParams.WrapContent);
             layout.SetPadding(pad, pad, pad, pad);
             var txtHouseNo = new EditText(this);
-            // Phone keypad with capitals so that entries such as "12A" can be typed; "12A" fails
+            // Text keyboard with capitals so that entries such as "12A" can be typed; "12A" fails
             // the integer parse below and is sent as a name.
-            txtHouseNo.InputType = InputTypes.ClassPhone | InputTypes.TextFlagCapCharacters;
+            txtHouseNo.InputType = InputTypes.ClassText | InputTypes.TextFlagCapCharacters;
             txtHouseNo.LayoutParameters = new ViewGroup.LayoutParams(-1, WindowManagerLayoutParams.WrapContent);
             layout.AddView(txtHouseNo);
 
@@ -226,8 +226,8 @@ namespace AndroidBookingApp.Activities
                     // An empty entry closes the dialog without selecting anything.
                     if (!String.IsNullOrEmpty(txtHouseNo.Text))
                     {
-                        selectedAddress = Address.CreateBuilder(iAddressList[0])
-                            .SetLines(0, string.Format("{0} {1}", txtHouseNo.Text, iAddressList[0].LinesList[0].ReplaceFirstNumber("").Trim()))
+                        selectedAddress = Address.CreateBuilder(address)
+                            .SetLines(0, string.Format("{0} {1}", txtHouseNo.Text, address.LinesList[0].ReplaceFirstNumber("").Trim()))
                             .SetHouse(houseNo)
                             .SetName(name)
                             .Build();

@@ -93,10 +93,11 @@ namespace AndroidBookingApp.Activities
                     String newKM = FindViewById<EditText>(Resource.Id.txtKm).Text.Trim();
                     String newNumber = FindViewById<EditText>(Resource.Id.txtNumber).Text.Trim();
                     // All three alternate fields are required; on a missing one only a toast is
-                    // shown, but the list screen below is still opened.
+                    // shown and the screen stays open.
                     if( newStreet.Length == 0 || newKM.Length == 0 || newNumber.Length == 0 )
                     {
                         Toast.MakeText(this, "Por favor rellena todos los campos", ToastLength.Short).Show();
+                        return;
                     }
                     else
                     {
@@ -147,8 +148,8 @@ namespace AndroidBookingApp.Activities
                 StartActivity(typeof(AddressListActivity));
             };
 
-            // txtText exists only in the non-alternate layouts.
-            if (Intent.HasExtra(PATTERN))
+            // txtText exists only in the non-alternate layouts, so only they take the pattern.
+            if (Intent.HasExtra(PATTERN) && !TaxiCompanyConfig.Current.TaxiSettings.AlternateAddressSearch)
             {
                 FindViewById<EditText>(Resource.Id.txtText).Text = Intent.GetStringExtra(PATTERN);
             }
@@ -250,6 +251,13 @@ namespace AndroidBookingApp.Activities
         {
             coord = location.ToCoordinate();
             locationManager.RemoveUpdates(this);
+        }
+
+        // A listener still waiting for its first fix is released with the screen.
+        protected override void OnDestroy()
+        {
+            locationManager.RemoveUpdates(this);
+            base.OnDestroy();
         }
 
         public void OnProviderDisabled(string provider)
@@ -359,6 +367,13 @@ namespace AndroidBookingApp.Activities
         {
             coord = location.ToCoordinate();
             locationManager.RemoveUpdates(this);
+        }
+
+        // A listener still waiting for its first fix is released with the screen.
+        protected override void OnDestroy()
+        {
+            locationManager.RemoveUpdates(this);
+            base.OnDestroy();
         }
 
         public void OnProviderDisabled(string provider)

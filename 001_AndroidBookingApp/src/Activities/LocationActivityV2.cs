@@ -164,6 +164,14 @@ namespace AndroidBookingApp.Activities
             if (isMapSetup && intent.HasExtra(BUNDLE_ADDRESS)) { Intent = intent; StartupLocation(); }
         }
 
+        // A location listener still waiting for its first fix is released with the screen.
+        protected override void OnDestroy()
+        {
+            if (locationManager != null)
+                locationManager.RemoveUpdates(this);
+            base.OnDestroy();
+        }
+
         // Componeny Setup:
         // ---------------------------------------------------------------------
         
@@ -483,6 +491,9 @@ namespace AndroidBookingApp.Activities
                     }
                 } catch
                 {
+                    // A superseded search's failure leaves the newer search's result alone.
+                    if (searchID != id)
+                        return;
                     // Clearing the address makes refine and select show the "searching" message
                     // instead of using stale data.
                     address = null;

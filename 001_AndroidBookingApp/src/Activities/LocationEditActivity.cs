@@ -76,16 +76,18 @@ namespace AndroidBookingApp.Activities
         {
             base.OnNewIntent(intent);
             Intent = intent;
+            address = null;
             OnCreate(null);
         }
 
         /// <summary>
         /// Builds the refined address from the typed text and sends it onward. Nothing happens
-        /// while the box is empty, so the button has no effect until text is entered.
+        /// while the box is empty or no address was handed in, so the button has no effect until
+        /// text is entered for an address.
         /// </summary>
         private void ChooseLocation()
         {
-            if (!string.IsNullOrEmpty(txtHouseNo.Text))
+            if (!string.IsNullOrEmpty(txtHouseNo.Text) && address != null)
             {
                 string houseno;
                 string inputHouseNoEntry;

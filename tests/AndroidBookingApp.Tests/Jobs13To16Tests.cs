@@ -100,6 +100,11 @@ namespace AndroidBookingApp.Tests
 			Assert.Equal("Remove this booking from the list?", d.TextOf("message"));
 			d.DialogButton("negative");
 			Assert.NotNull(Stored(booking));
+			// A pushed update brings the options onto the same row, and they work.
+			d.Run(() => d.App.SendBroadcast(new Intent(ActiveBookingsActivity.BROADCAST_INTENT).PutExtra("Booking", Update(booking.BookingId, S.DUE).ToByteArray())));
+			d.Tap("bookingsListTrackButton");
+			Assert.Equal("BookingTrackActivityV2", d.ActivityName);
+			d.Back();
 
 			d.Tap("refreshButton");
 			var status = Stored(booking).BookingStatusInfo.Status;
@@ -198,6 +203,10 @@ namespace AndroidBookingApp.Tests
 				d.MarkerTap("map_marker_taxi");
 				Assert.Equal(string.Join(" ", v.Color, v.Make, v.Model, v.Reg), d.TextOf("message"));
 				d.Back();
+				// Leaving the screen for a notification and coming back keeps one set of markers.
+				d.OpenNotification(d.Notifications.Count - 1);
+				d.Back();
+				Assert.Equal(3, d.DescribeMap().Count(l => l.StartsWith("marker")));
 
 				// Once the other booking has its taxi too, the screen still shows only its own.
 				Assert.True(Until(() => Stored(other).BookingStatusInfo.HasTaxiInfo));
@@ -209,6 +218,32 @@ namespace AndroidBookingApp.Tests
 				Assert.Equal(crashes, d.Crashes.Count);
 			}
 			finally { TestPhone.Server.Log = null; }
+		}
+
+		[Fact]
+		public void Job15_TrackBookingWithoutPickup_TakesATaxiUpdate()
+		{
+			var d = TestPhone.OnMainScreen();
+			int crashes = d.Crashes.Count;
+			Clear();
+			var id = ByteString.CopyFrom(Guid.NewGuid().ToByteArray());
+			var at = PB.Coordinate.CreateBuilder().SetLatitude(51.5159f).SetLongitude(-0.1198f).Build();
+			Bookings.Add(PB.Booking.CreateBuilder().SetBookingId(id).SetBookingReference("R1")
+				.SetPickupTime(PB.DateAndTime.CreateBuilder().SetYear(2026).SetMonth(3).SetDay(2).SetHour(14).SetMinute(5).Build())
+				.SetDestination(PB.Address.CreateBuilder().SetDisplayText("Kingfisher Way").SetCoordinate(at).Build())
+				.SetBookingStatusInfo(PB.BookingStatusInfo.CreateBuilder().SetStatus(S.JOBASSIGNED).Build()).Build());
+			try
+			{
+				d.Tap("btnViewCurrentBooking");
+				d.Tap("bookingsListTrackButton");
+				var update = PB.BookingStatusUpdate.CreateBuilder().SetBookingId(id).SetBookingStatusInfo(PB.BookingStatusInfo.CreateBuilder()
+					.SetStatus(S.JOBASSIGNED).SetTaxiInfo(PB.TaxiInfo.CreateBuilder().SetCoordinate(at))).Build();
+				d.Run(() => d.App.SendBroadcast(new Intent(BookingTrackActivityV2.BROADCAST_INTENT).PutExtra("Booking", update.ToByteArray())));
+				d.Settle();
+				Assert.Equal("Track booking", d.Title);
+			}
+			finally { Bookings.Remove(id.ToStringUtf8()); }
+			Assert.Equal(crashes, d.Crashes.Count);
 		}
 
 		[Fact]
@@ -281,6 +316,12 @@ namespace AndroidBookingApp.Tests
 					Assert.Equal(r[3] != null, row.Contains("src=drawable/" + r[3]));
 					Assert.Equal((bool)r[4], row.Contains("#bookingsListTrackButton") && row.Contains("#bookingsListCancelButton") && row.Contains("#btnCabMedia"));
 					Assert.Contains("#bookingsListTowardsValue \"As directed\"", row);
+					if ((bool)r[4])
+					{
+						d.Tap("bookingsListTrackButton");
+						Assert.Equal("R" + r[0], Bookings.BookingToDisplayOnMap.BookingReference);
+						d.Back();
+					}
 					d.LongClickItem("listview", i);
 					Assert.Equal((bool)r[5], d.DialogOpen);
 					if (d.DialogOpen) d.DialogButton("negative");

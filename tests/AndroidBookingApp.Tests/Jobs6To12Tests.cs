@@ -128,9 +128,13 @@ namespace AndroidBookingApp.Tests
 			var times = new[] { day.AddMinutes(5), day.AddHours(12).AddMinutes(30), day.AddDays(1).AddHours(15).AddMinutes(45),
 				new DateTime(day.Year + 1, 12, 31, 23, 59, 0), new DateTime(day.Year + 1, 2, 1, 11, 0, 0) };
 			var read = new List<DateTime>();
+			float textSize = 0;
 			device.Run(() =>
 			{
 				var calendar = new AndroidBookingApp.Controls.Calendar(device.TopActivity);
+				// The rows' text size is in sp, which the phone scales by its density once.
+				var days = (Android.Widget.ListView)((Android.Views.ViewGroup)calendar.GetChildAt(0)).GetChildAt(0);
+				textSize = ((Android.Widget.TextView)days.Adapter.GetView(1, null, days)).TextSize;
 				foreach (var time in times)
 				{
 					calendar.CurrentDateTime = time;
@@ -138,6 +142,7 @@ namespace AndroidBookingApp.Tests
 				}
 			});
 			Assert.Equal(times, read);
+			Assert.Equal(AndroidBookingApp.Controls.Calendar.TEXT_DPI_SIZE, textSize);
 		}
 
 		// ---- job 7: search an address ----

@@ -51,6 +51,7 @@ namespace AndroidBookingApp.Activities
 		private IList<PB.Booking> iBookings;
 		private ActiveBookingsListAdapter iAdapter;
 		private ListView list;
+		private PushNotificationBroadcast receiver;
 		#region activity callback
 		protected override void OnCreate (Bundle bundle)
 		{
@@ -67,8 +68,14 @@ namespace AndroidBookingApp.Activities
 			ReloadBookings ();
 			RegisterForContextMenu(list);
 			
-			// The receiver is registered here and never unregistered in this class.
-			RegisterReceiver(new PushNotificationBroadcast(this), new IntentFilter(BROADCAST_INTENT));
+			// The receiver is registered here and unregistered in OnDestroy.
+			RegisterReceiver(receiver = new PushNotificationBroadcast(this), new IntentFilter(BROADCAST_INTENT));
+		}
+
+		protected override void OnDestroy ()
+		{
+			base.OnDestroy ();
+			UnregisterReceiver(receiver);
 		}
 		/// <summary>
 		/// Request code 0 is used both by Refresh and by Cancel, so any OK result carrying message

@@ -86,20 +86,22 @@ namespace AndroidBookingApp.Activities
 				
 				//options
 				var layoutOptions = row.FindViewById<LinearLayout>(Resource.Id.layoutOptions);
+				var btnCabmedia = row.FindViewById<Button>(Resource.Id.btnCabMedia);
+				// The tag holds the position the row shows now, so a recycled row acts on its own booking.
+				row.Tag = position;
+				if(buildView)
+				{
+					//bind listeners
+					row.FindViewById<Button>(Resource.Id.bookingsListTrackButton).Click +=
+						(sender, e) => { if(track != null) track(iBookings[(int)row.Tag]); };
+					row.FindViewById<Button>(Resource.Id.bookingsListCancelButton).Click +=
+						(sender, e) => { if(cancel != null) cancel(iBookings[(int)row.Tag]); };
+					btnCabmedia.Click += (s,e) => { if(offers != null) offers(iBookings[(int)row.Tag]); };
+				}
+
 				if(CanShowOptions(booking.BookingStatusInfo.Status))
 				{
 					layoutOptions.Visibility = ViewStates.Visible;
-					var btnCabmedia = row.FindViewById<Button>(Resource.Id.btnCabMedia);
-					if(buildView)
-					{
-						//bind listeners
-						row.FindViewById<Button>(Resource.Id.bookingsListTrackButton).Click +=
-							(sender, e) => { if(track != null) track(booking); };
-						row.FindViewById<Button>(Resource.Id.bookingsListCancelButton).Click +=
-							(sender, e) => { if(cancel != null) cancel(booking); };
-						btnCabmedia.Click += (s,e) => { if(offers != null) offers(booking); };
-					}
-
 					if (Zaltelio.Model.TaxiCompanyConfig.Current.TaxiSettings.AllowCabmedia)
 						btnCabmedia.Visibility = ViewStates.Visible;
 					else

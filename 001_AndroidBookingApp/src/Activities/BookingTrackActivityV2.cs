@@ -35,7 +35,8 @@ namespace AndroidBookingApp.Activities
 			booking = PB.Booking.CreateBuilder(booking).SetBookingStatusInfo(update.BookingStatusInfo).Build();
 			if(update.HasBookingStatusInfo 
 			   && update.BookingStatusInfo.HasTaxiInfo 
-			   && update.BookingStatusInfo.TaxiInfo.HasCoordinate)
+			   && update.BookingStatusInfo.TaxiInfo.HasCoordinate
+			   && taxiMarker != null)
 			{
 				// taxiMarker is only set once HandleMarkers has run for a booking with a pickup.
 				taxiMarker.Position = update.BookingStatusInfo.TaxiInfo.Coordinate.ToLatLng();
@@ -58,6 +59,7 @@ namespace AndroidBookingApp.Activities
 		private Marker destinationMarker;
 		private Marker taxiMarker;
 		private LocationManager locationManager;
+		private PushNotificationBroadcast receiver;
 		
 		protected override void OnCreate (Bundle bundle)
 		{
@@ -69,9 +71,15 @@ namespace AndroidBookingApp.Activities
 			booking = Zaltelio.Model.Bookings.BookingToDisplayOnMap;
 			locationManager = (LocationManager) GetSystemService (Context.LocationService);
 			
-			RegisterReceiver(new PushNotificationBroadcast(this), new IntentFilter(BROADCAST_INTENT));
+			RegisterReceiver(receiver = new PushNotificationBroadcast(this), new IntentFilter(BROADCAST_INTENT));
 			
 			setVehicleInfo();
+		}
+
+		protected override void OnDestroy ()
+		{
+			base.OnDestroy ();
+			UnregisterReceiver(receiver);
 		}
 		
 		/// <summary>
@@ -80,7 +88,7 @@ namespace AndroidBookingApp.Activities
 		protected override void OnResume ()
 		{
 			base.OnResume ();
-			// Runs on every resume, so markers and the marker-click handler are added again each
+			// Runs on every resume; markers and the marker-click handler are added only the first
 			// time.
 			SetupMap();
 			if(PushNotificationService.CURRENT != null)
@@ -119,7 +127,7 @@ namespace AndroidBookingApp.Activities
 		
 		private void HandleMarkers()
 		{
-			if(booking != null && booking.HasPickup)
+			if(booking != null && booking.HasPickup && pickupMarker == null)
 			{
 				pickupMarker = map.AddMarker(new MarkerOptions().InvokeIcon(BitmapDescriptorFactory.FromResource(Resource.Drawable.map_marker_pickup)).SetPosition(booking.Pickup.Coordinate.ToLatLng()));
 				// Starts at 1000,1000, outside the valid latitude range, until a pushed coordinate

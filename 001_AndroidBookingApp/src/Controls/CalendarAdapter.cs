@@ -54,9 +54,8 @@ namespace AndroidBookingApp.Controls
                     tv.Gravity = GravityFlags.Center;
                 }
                 
-                // The text size goes through DpiToPx before TextSize, so the 10 value is scaled by
-                // density once more on top of the sp scaling.
-                tv.TextSize = tv.DpiToPx(Calendar.TEXT_DPI_SIZE);
+                // TextSize takes sp, so the 10 value is scaled by density only once.
+                tv.TextSize = Calendar.TEXT_DPI_SIZE;
                 tv.SetTextColor(Color.Black);
                 tv.PaintFlags = PaintFlags.FakeBoldText;
 

@@ -53,7 +53,7 @@ namespace AndroidBookingApp.Controls
                         SetSelection(selection);
 
                         if (CalendarChanged != null)
-                            CalendarChanged(CustomAdapter.List[selection]);
+                            CalendarChanged(SelectedEntity);
                     }
                 }
             });
@@ -61,14 +61,14 @@ namespace AndroidBookingApp.Controls
 
         /// <summary>
         /// Keeps the current scroll index across an adapter swap, clamping it when the new list is
-        /// shorter.
+        /// shorter so the middle row stays on its last real entry.
         /// </summary>
         public void Reload(CalendarAdapter adapter)
         {
             Adapter = adapter;
 
-            if (adapter.Count < selection)
-                selection = adapter.Count - 1;
+            if (adapter.Count - 3 < selection)
+                selection = adapter.Count - 3;
 
             SetSelection(selection);
         }

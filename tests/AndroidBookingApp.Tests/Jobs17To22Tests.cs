@@ -303,15 +303,24 @@ namespace AndroidBookingApp.Tests
 				Assert.Equal("Could not reach the server. Please check your connection and try again.", device.TextOf("txtProgress"));
 				Assert.Equal(Android.Graphics.Color.Red, On(a => a.FindViewById<TextView>(Id.txtProgress).CurrentTextColor));
 				Assert.False(device.Shows("progress") || device.Shows("btnCancel"));
+				// The user leaves the screen and comes back to it: it sends again, and fails again.
+				device.Run(() => device.TopActivity.StartActivity(new Android.Content.Intent(device.TopActivity, typeof(Android.App.Activity))));
+				device.Back();
+				Assert.Equal("Could not reach the server. Please check your connection and try again.", device.TextOf("txtProgress"));
 
 				WebRequest.DefaultWebProxy = proxy;
+				var log = new StringWriter();
+				TestPhone.Server.Log = TextWriter.Synchronized(log);
 				device.Tap("btnRetry");
 				Assert.Equal("AddressListActivity", device.ActivityName);
 				Assert.Equal("Church Street, Brackenford", device.TextOf("line1"));
+				// One tap, one search.
+				Assert.Single(log.ToString().Split('\n'), line => line.Contains("address search"));
 			}
 			finally
 			{
 				WebRequest.DefaultWebProxy = proxy;
+				TestPhone.Server.Log = null;
 			}
 		}
 

@@ -10,7 +10,7 @@ namespace AndroidBookingApp.Activities
     /// Confirmation screen that sends a cancel message through SendMessageActivity for the booking
     /// id in the intent.
     /// </summary>
-    [Activity(Label = "@string/cancel_booking_title", ScreenOrientation = ScreenOrientation.Portrait, LaunchMode = LaunchMode.SingleInstance)]
+    [Activity(Label = "@string/cancel_booking_title", ScreenOrientation = ScreenOrientation.Portrait, LaunchMode = LaunchMode.SingleTop)]
     public class CancelBookingActivity : Activity
     {
         private const string BOOKING_ID = "BOOKING_ID";

@@ -41,6 +41,10 @@ namespace AndroidBookingApp.Activities
         {
             base.OnCreate(bundle);
             SetContentView(Resource.Layout.SendMessageLayout);
+
+            FindViewById<Button>(Resource.Id.btnCancel).Click += (sender, e) => OnCancelMessage();
+            // Retry starts a new thread with the same data and the same encryption values.
+            FindViewById<Button>(Resource.Id.btnRetry).Click += (sender, e) => OnSendingMessage();
         }
 
         protected override void OnStart()
@@ -48,21 +52,17 @@ namespace AndroidBookingApp.Activities
             base.OnStart();
 
             // Read in OnStart so each start resends; without data the screen closes at once.
-            iMessageData = Intent.GetByteArrayExtra(EXTRA_MESSAGE_DATA);
+            iMessageData = (byte[])Intent.GetByteArrayExtra(EXTRA_MESSAGE_DATA)?.Clone();
             if (iMessageData == null) { Finish(); return; }
 
             // Only the values from this call go into the request settings; the bytes written below
-            // are the original iMessageData.
+            // are iMessageData, which this call changes in place.
             extras = Encryption.Encrypt(iMessageData);
 
             iActivityIndicator = FindViewById<ProgressBar>(Resource.Id.progress);
             iCancelButton = FindViewById<Button>(Resource.Id.btnCancel);
             iRetryButton = FindViewById<Button>(Resource.Id.btnRetry);
             iProgressMessage = FindViewById<TextView>(Resource.Id.txtProgress);
-
-            iCancelButton.Click += (sender, e) => OnCancelMessage();
-            // Retry starts a new thread with the same data and the same encryption values.
-            iRetryButton.Click += (sender, e) => OnSendingMessage();
 
             OnSendingMessage();
         }
@@ -84,21 +84,21 @@ namespace AndroidBookingApp.Activities
             currentRequestThread = new Thread(
                     () =>
                     {
+                        WebRequest request = null;
                         try
                         {
-                            currentRequest = CommsConfig.CreateRequest(extras.RandomNumber0, extras.RandomNumber1, extras.KeyIndex, extras.RandomNumber2);
+                            currentRequest = request = CommsConfig.CreateRequest(extras.RandomNumber0, extras.RandomNumber1, extras.KeyIndex, extras.RandomNumber2);
 						
-                            using (Stream requestStream = currentRequest.GetRequestStream())
+                            using (Stream requestStream = request.GetRequestStream())
                             {
                                 requestStream.Write(iMessageData, 0, iMessageData.Length);
                                 requestStream.Flush();
                                 requestStream.Close();
                             }
 
-                            using (WebResponse response = currentRequest.GetResponse())
+                            using (WebResponse response = request.GetResponse())
                             {
-                                // A non-OK status or an empty body gives neither a result nor an
-                                // error screen; the spinner keeps showing.
+                                // A non-OK status or an empty body shows the error text and Retry.
                                 if (((HttpWebResponse)response).StatusCode == HttpStatusCode.OK && response.ContentLength > 0)
                                 {
                                     // Fills exactly ContentLength bytes, copying each Read chunk
@@ -111,6 +111,7 @@ namespace AndroidBookingApp.Activities
                                         for (int totalBytesRead = 0; totalBytesRead < messageData.Length; totalBytesRead += bytesRead)
                                         {
                                             bytesRead = responseStream.Read(buffer, 0, buffer.Length);
+                                            if (bytesRead == 0) throw new EndOfStreamException();
                                             System.Array.Copy(buffer, 0, messageData, totalBytesRead, bytesRead);
                                         }
                                     }
@@ -127,6 +128,8 @@ namespace AndroidBookingApp.Activities
                                     }
                                     Finish();
                                 }
+                                else
+                                    RunOnUiThread(() => OnConnectionError());
                                 response.Close();
                             }
                         }
@@ -150,7 +153,7 @@ namespace AndroidBookingApp.Activities
                         finally
                         {
                             // Cleared so a later cancel does not abort a finished request.
-                            currentRequest = null;
+                            if (currentRequest == request) currentRequest = null;
                         }
                     }
                 );
@@ -168,9 +171,10 @@ namespace AndroidBookingApp.Activities
 
         private void OnCancelMessage()
         {
-            if (currentRequest != null)
+            WebRequest request = currentRequest;
+            if (request != null)
             {
-                currentRequest.Abort();
+                request.Abort();
                 currentRequest = null;
             }
             if (currentRequestThread != null)
@@ -197,9 +201,8 @@ namespace AndroidBookingApp.Activities
                 EncryptionExtras extras = Encryption.Encrypt(input);
 
                 HttpWebRequest request = CommsConfig.CreateRequest(extras.RandomNumber0, extras.RandomNumber1, extras.KeyIndex, extras.RandomNumber2);
-                // GetRequestStream is called twice here, once to write and once to close.
-                request.GetRequestStream().Write(input, 0, input.Length);
-                request.GetRequestStream().Close();
+                using (Stream requestStream = request.GetRequestStream())
+                    requestStream.Write(input, 0, input.Length);
 
                 using (HttpWebResponse wresponse = (HttpWebResponse)request.GetResponse())
                 {
@@ -213,6 +216,7 @@ namespace AndroidBookingApp.Activities
                             for (int totalBytesRead = 0; totalBytesRead < messageData.Length; totalBytesRead += bytesRead)
                             {
                                 bytesRead = responseStream.Read(buffer, 0, buffer.Length);
+                                if (bytesRead == 0) throw new EndOfStreamException();
                                 System.Array.Copy(buffer, 0, messageData, totalBytesRead, bytesRead);
                             }
                         }

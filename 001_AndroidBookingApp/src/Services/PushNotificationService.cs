@@ -97,8 +97,8 @@ namespace AndroidBookingApp.Services
                     }
 
                     // This is reached once polling ends, whether because no active jobs remain or
-                    // because OnDestroy cleared the running flag.
-                    StopService(new Intent(this, typeof(PushNotificationService)));
+                    // because OnDestroy cleared the running flag; only the former stops the service.
+                    if (running) StopService(new Intent(this, typeof(PushNotificationService)));
                 }).Start();
 
             }
@@ -262,6 +262,7 @@ namespace AndroidBookingApp.Services
                 // The whole update is sent as protobuf bytes, so receivers must parse it with
                 // BookingStatusUpdate.ParseFrom.
                 intent.PutExtra("Booking", update.ToByteArray());
+                intent.SetPackage(PackageName);
                 this.SendBroadcast(intent);
             }
 
@@ -272,6 +273,7 @@ namespace AndroidBookingApp.Services
                 // This broadcast is pinged when taxi position updates arrive, and a booking map screen registers to receive them
                 Intent intent = new Intent("BroadcastBookingMapScreenActivity");
                 intent.PutExtra("Booking", update.ToByteArray());
+                intent.SetPackage(PackageName);
                 this.SendBroadcast(intent);
             }
 

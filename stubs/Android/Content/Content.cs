@@ -84,7 +84,7 @@ namespace Android.Content
         public Intent(Context packageContext, Type type) { Component = type; }
         public Intent(Intent other)
         {
-            Action = other.Action; Data = other.Data; Component = other.Component; Flags = other.Flags;
+            Action = other.Action; Data = other.Data; Component = other.Component; Flags = other.Flags; Package = other.Package;
             if (other.extras != null) extras = new Bundle(other.extras);
         }
 
@@ -93,10 +93,13 @@ namespace Android.Content
         /// <summary>The class the intent names explicitly (an activity or service), or null.</summary>
         public Type Component { get; set; }
         public ActivityFlags Flags { get; set; }
+        /// <summary>The only package the intent may reach, or null for any.</summary>
+        public string Package { get; set; }
 
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
         public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
         public Intent SetAction(string action) { Action = action; return this; }
+        public Intent SetPackage(string packageName) { Package = packageName; return this; }
 
         /// <summary>A copy of the extras, or null when none were put.</summary>
         public Bundle Extras { get { return extras == null ? null : new Bundle(extras); } }

@@ -354,7 +354,7 @@ namespace Phone
             Ui(() =>
             {
                 List<Tuple<Context, BroadcastReceiver, IntentFilter>> matching;
-                lock (receivers) matching = receivers.Where(r => r.Item3.HasAction(intent.Action)).ToList();
+                lock (receivers) matching = receivers.Where(r => r.Item3.HasAction(intent.Action) && (intent.Package == null || intent.Package == PackageName)).ToList();
                 foreach (var r in matching) r.Item2.OnReceive(r.Item1, intent);
             });
         }

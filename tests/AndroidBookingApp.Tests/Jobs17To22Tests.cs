@@ -150,6 +150,7 @@ namespace AndroidBookingApp.Tests
 			finally
 			{
 				ClearCoupons();
+				SendMessageActivity.MakeStaticRequest(Bookings.MakeCancelBookingMessage(booking.BookingId.ToByteArray()));
 				Bookings.Remove(booking);
 			}
 		}

@@ -1,5 +1,5 @@
 /*
- * Stand-in for the native Encryption library that 002_ZaltelioModel/src/Encryption.cs imports.
+ * Stand-in for the native Encryption library that ZaltelioModel/src/Encryption.cs imports.
  * Both entry points change the buffer in place and report the numbers that undo the change;
  * Decrypt is that inverse, used by the dispatch server stand-in (stubs/BookingServer).
  */

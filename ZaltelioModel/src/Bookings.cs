@@ -119,38 +119,38 @@ namespace Zaltelio.Model
         {
             foreach (PB.BookingStatusUpdate update in aBookingStatusUpdateList)
             {
-                Booking cab = ApplicationDatabase.Connection.Query<Booking>("SELECT * FROM Booking WHERE Id = ?",
+                Booking booking = ApplicationDatabase.Connection.Query<Booking>("SELECT * FROM Booking WHERE Id = ?",
                     update.BookingId.ToStringUtf8()).FirstOrDefault();
 
                 // Updates for bookings not stored locally are ignored.
-                if (cab == null)
+                if (booking == null)
                     continue;
 
-                cab.Status = (int)update.BookingStatusInfo.Status;
+                booking.Status = (int)update.BookingStatusInfo.Status;
                 // Only the status info inside the stored protobuf is replaced; every other field
                 // is kept.
-                cab.SerializedData = PB.Booking.CreateBuilder(PB.Booking.ParseFrom(cab.SerializedData))
+                booking.SerializedData = PB.Booking.CreateBuilder(PB.Booking.ParseFrom(booking.SerializedData))
                     .SetBookingStatusInfo(update.BookingStatusInfo).Build().ToByteArray();
 
                 ApplicationDatabase.Connection.Execute("UPDATE Booking SET Status = ?, SerializedData = ? WHERE Id = ?",
-                    cab.Status, cab.SerializedData, cab.Id);
+                    booking.Status, booking.SerializedData, booking.Id);
             }
         }
 
         public static List<PB.Booking> GetAll()
         {
             // Status 0 rows are excluded.
-            List<Booking> sdbList = ApplicationDatabase.Connection.Query<Booking>("SELECT * FROM Booking WHERE Status != ? ORDER BY Status ASC, OrderKey DESC", 0);
-            return sdbList.Select(booking => (PB.Booking.ParseFrom(booking.SerializedData))).ToList();
+            List<Booking> storedBookings = ApplicationDatabase.Connection.Query<Booking>("SELECT * FROM Booking WHERE Status != ? ORDER BY Status ASC, OrderKey DESC", 0);
+            return storedBookings.Select(booking => (PB.Booking.ParseFrom(booking.SerializedData))).ToList();
         }
 
         public static List<PB.Booking> GetActive()
         {
             // Active means not 0, not cancelled and not completed; ExistActiveJobs uses the same
             // filter.
-            List<Booking> sdbList = ApplicationDatabase.Connection.Query<Booking>("SELECT * FROM Booking WHERE Status != ? AND Status != ? AND Status != ? ORDER BY Status ASC, OrderKey DESC", 0,
+            List<Booking> storedBookings = ApplicationDatabase.Connection.Query<Booking>("SELECT * FROM Booking WHERE Status != ? AND Status != ? AND Status != ? ORDER BY Status ASC, OrderKey DESC", 0,
                 (int)PB.BookingStatus.JOB_CANCELLED, (int)PB.BookingStatus.JOB_COMPLETED);
-            return sdbList.Select(booking => (PB.Booking.ParseFrom(booking.SerializedData))).ToList();
+            return storedBookings.Select(booking => (PB.Booking.ParseFrom(booking.SerializedData))).ToList();
         }
 
         public static bool ExistActiveJobs()

@@ -35,7 +35,7 @@ namespace Zaltelio.Model
         {
             ApplicationDatabase.Connection.CreateTable<SerializedPlaylist>();
 
-            SerializedPlaylist monitor = null;
+            SerializedPlaylist serializedPlaylist = null;
             if (string.IsNullOrEmpty(bookingId))
             {
                 PB.Booking booking = Bookings.GetActive().FirstOrDefault();
@@ -48,15 +48,15 @@ namespace Zaltelio.Model
             }
 
             if (!string.IsNullOrEmpty(bookingId))
-                monitor = ApplicationDatabase.Connection.Query<SerializedPlaylist>("SELECT * FROM SerializedPlaylist WHERE BookingId = ?", bookingId).FirstOrDefault();
+                serializedPlaylist = ApplicationDatabase.Connection.Query<SerializedPlaylist>("SELECT * FROM SerializedPlaylist WHERE BookingId = ?", bookingId).FirstOrDefault();
 
             int activeCount = 0;
-            if (monitor != null)
+            if (serializedPlaylist != null)
                 activeCount = ApplicationDatabase.Connection.Query<Booking>("SELECT * FROM Booking WHERE Id = ? AND Status NOT IN (?, ?, ?)",
-                    ByteString.FromBase64(monitor.BookingId).ToStringUtf8(), (int)PB.BookingStatus.JOB_CANCELLED, 0, (int)PB.BookingStatus.JOB_COMPLETED).Count;
+                    ByteString.FromBase64(serializedPlaylist.BookingId).ToStringUtf8(), (int)PB.BookingStatus.JOB_CANCELLED, 0, (int)PB.BookingStatus.JOB_COMPLETED).Count;
             
-            if(monitor!=null && activeCount > 0)
-                return PB.PlayList.ParseFrom(monitor.Data);
+            if(serializedPlaylist!=null && activeCount > 0)
+                return PB.PlayList.ParseFrom(serializedPlaylist.Data);
             return null;
         }
 
@@ -104,11 +104,11 @@ namespace Zaltelio.Model
         {
             ApplicationDatabase.Connection.CreateTable<SerializedCoupon>();
 
-            List<SerializedCoupon> sdb = ApplicationDatabase.Connection.Query<SerializedCoupon>("SELECT * FROM SerializedCoupon");
+            List<SerializedCoupon> storedCoupons = ApplicationDatabase.Connection.Query<SerializedCoupon>("SELECT * FROM SerializedCoupon");
             // Query gives a list, empty when there are no coupons.
-            if(sdb!=null)
+            if(storedCoupons!=null)
             {
-                return sdb.Select(sc => (PB.Coupon.ParseFrom(sc.Data))).ToList();
+                return storedCoupons.Select(sc => (PB.Coupon.ParseFrom(sc.Data))).ToList();
             }
             return null;
         }

@@ -52,7 +52,7 @@ namespace Zaltelio.Model
 		{
 			string sql = "SELECT COUNT(*) FROM FavouriteAddress WHERE Id=?";
 			long result = ApplicationDatabase.Connection.ExecuteScalar<long>(sql, aId);
-			return result > 0 ? true : false;
+			return result > 0;
 		}
 
 		public static List<Address> GetAll()

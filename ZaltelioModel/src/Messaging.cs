@@ -43,10 +43,10 @@ namespace Zaltelio.Model
 				{
 					TaxiCompanyConfig.Current.VehicleTypes.Add(new VehicleType
 					{
-						Id = (int)vehicleType.Id,
+						Id = vehicleType.Id,
 						Name = vehicleType.Name,
 						CabXType = vehicleType.Cabxvehicletype,
-						MaxPassengers = (int)vehicleType.MaxPassengers
+						MaxPassengers = vehicleType.MaxPassengers
 					});
 				}
 

@@ -55,14 +55,13 @@ namespace Zaltelio.Model {
 		}
 
 		/// <summary>
-		/// This is the span in degrees, not meters: the E6 span is divided by 1e6. Example: 25000
-		/// gives 0.025.
+		/// The E6 span is divided by 1e6. Example: 25000 gives 0.025.
 		/// </summary>
-		public static float LatitudeRangeInMeters(this MapView map) {
+		public static float LatitudeRangeInDegrees(this MapView map) {
 			return map.LatitudeSpan/1E6f;
 		}
 
-		public static float LongitudeRangeInMeters(this MapView map) {
+		public static float LongitudeRangeInDegrees(this MapView map) {
 			return map.LongitudeSpan/ 1E6f;
 		}
 

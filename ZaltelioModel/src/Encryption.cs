@@ -22,9 +22,9 @@ namespace Zaltelio.Model
 		/// </summary>
 		public static int EncryptLight(this byte[] input)
 		{
-			int randomNumber0;
-			EncryptLight(input, input.Length, out randomNumber0);
-			return randomNumber0;
+			int keyStartIndex;
+			EncryptLight(input, input.Length, out keyStartIndex);
+			return keyStartIndex;
 		}
 
 		public static EncryptionExtras Encrypt(this byte[] input)

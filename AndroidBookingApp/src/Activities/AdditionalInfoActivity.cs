@@ -29,12 +29,12 @@ namespace AndroidBookingApp.Activities
             base.OnCreate(bundle);
             SetContentView(Resource.Layout.AdditionalInfo);
 
-            FindViewById<LinearLayout>(Resource.Id.additional_info_zero).Click += (sender1, args1) =>
+            FindViewById<LinearLayout>(Resource.Id.additional_info_zero).Click += (sender, args) =>
             {
                 HideKeyboard();
             };
 
-            FindViewById<Button>(Resource.Id.additional_info_vehicle_type).Click += (sender1, args1) =>
+            FindViewById<Button>(Resource.Id.additional_info_vehicle_type).Click += (sender, args) =>
             {
                 ChooseVehicleAndPassengers();
             };
@@ -43,7 +43,7 @@ namespace AndroidBookingApp.Activities
             // A VehicleType of 0 or less means none is chosen yet, so the first configured type
             // and one passenger are shown, the same defaults the picker uses.
             if (Bookings.CurrentBooking.VehicleType > 0)
-                vt.SetText(string.Format("{0} - {1} {2}", TaxiCompanyConfig.Current.VehicleTypes.Where(vt_ => vt_.Id == Bookings.CurrentBooking.VehicleType).FirstOrDefault().Name, 
+                vt.SetText(string.Format("{0} - {1} {2}", TaxiCompanyConfig.Current.VehicleTypes.Where(v => v.Id == Bookings.CurrentBooking.VehicleType).FirstOrDefault().Name, 
                     Bookings.CurrentBooking.Passengers, GetString(Resource.String.passengers)), TextView.BufferType.Normal);
             else
                 vt.SetText(string.Format("{0} - {1} {2}", TaxiCompanyConfig.Current.VehicleTypes[0].Name, 1, 
@@ -233,20 +233,20 @@ namespace AndroidBookingApp.Activities
                vList.Adapter = new VehicleTypeAdapter(ctxt, vehicles, vehicleId);
                vList.ItemClick += new EventHandler<AdapterView.ItemClickEventArgs>(delegate(object obj, AdapterView.ItemClickEventArgs args)
                {
-                   VehicleType hi = vehicles[args.Position];
+                   VehicleType vehicle = vehicles[args.Position];
 
-                   vehicleId = hi.Id;
+                   vehicleId = vehicle.Id;
 
                    ((VehicleTypeAdapter)vList.Adapter).VehicleId = vehicleId;
                    ((VehicleTypeAdapter)vList.Adapter).NotifyDataSetChanged();
 
                    // If the new vehicle takes fewer passengers than the current count, the count
                    // resets to 1.
-                   passengers = passengers > hi.MaxPassengers ? 1 : passengers;
+                   passengers = passengers > vehicle.MaxPassengers ? 1 : passengers;
 
                    // The passenger list is rebuilt from the vehicle's MaxPassengers, so its rows
                    // run from 1 to that maximum.
-                   pList.Adapter = new PassengerAdapter(ctxt, hi.MaxPassengers.Split(), passengers);
+                   pList.Adapter = new PassengerAdapter(ctxt, vehicle.MaxPassengers.Split(), passengers);
                });
 
                pList = (ListView)inf.Inflate(Resource.Layout.AdditionalInfoPassengers, null, false);

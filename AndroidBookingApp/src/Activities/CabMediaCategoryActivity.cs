@@ -123,10 +123,10 @@ namespace AndroidBookingApp.Activities
 			
 			// The get-coupon button shows only for offers that name a coupon the user doesn't
 			// already hold.
-			bool hisCouponDefinedCoupon = offer.HasCouponId && !String.IsNullOrEmpty (offer.CouponId);
+			bool offerHasCoupon = offer.HasCouponId && !String.IsNullOrEmpty (offer.CouponId);
 			bool isAlreadySelected = coupons.Where(c => c.CouponId == offer.CouponId).Count() > 0;
 			FindViewById<LinearLayout>(Resource.Id.layoutGetCoupon).Visibility 
-				= hisCouponDefinedCoupon && !isAlreadySelected ? ViewStates.Visible : ViewStates.Invisible;
+				= offerHasCoupon && !isAlreadySelected ? ViewStates.Visible : ViewStates.Invisible;
 
 			if(layoutPagination != null)
 			{

@@ -224,27 +224,27 @@ namespace AndroidBookingApp.Activities
 
 		private void AdjustLayouts ()
 		{
-			var c1 = FindViewById <LinearLayout> (Resource.Id.coupons_container);
-			var c2 = FindViewById <LinearLayout> (Resource.Id.categories_container);
+			var couponsLayout = FindViewById <LinearLayout> (Resource.Id.coupons_container);
+			var categoriesLayout = FindViewById <LinearLayout> (Resource.Id.categories_container);
 
 			// If we have four coupons we have to take up more space for coupons.
 			if (coupons != null && coupons.Count >= 4)
 			{
 				// With four or more coupons both sections fill the height and split it evenly by
 				// weight 0.5 each.
-				c1.LayoutParameters.Height = ViewGroup.LayoutParams.MatchParent;
-				c2.LayoutParameters.Height = ViewGroup.LayoutParams.MatchParent;
+				couponsLayout.LayoutParameters.Height = ViewGroup.LayoutParams.MatchParent;
+				categoriesLayout.LayoutParameters.Height = ViewGroup.LayoutParams.MatchParent;
 				
-				((LinearLayout.LayoutParams)c1.LayoutParameters).Weight = 0.5f;
-				((LinearLayout.LayoutParams)c2.LayoutParameters).Weight = 0.5f; 
+				((LinearLayout.LayoutParams)couponsLayout.LayoutParameters).Weight = 0.5f;
+				((LinearLayout.LayoutParams)categoriesLayout.LayoutParameters).Weight = 0.5f; 
 			}
 			else
 			{
 				// With fewer than four coupons each section only takes the height of its content.
-				c1.LayoutParameters.Height = ViewGroup.LayoutParams.WrapContent;
-				c2.LayoutParameters.Height = ViewGroup.LayoutParams.WrapContent;
-				((LinearLayout.LayoutParams)c1.LayoutParameters).Weight = 0; 
-				((LinearLayout.LayoutParams)c2.LayoutParameters).Weight = 0;
+				couponsLayout.LayoutParameters.Height = ViewGroup.LayoutParams.WrapContent;
+				categoriesLayout.LayoutParameters.Height = ViewGroup.LayoutParams.WrapContent;
+				((LinearLayout.LayoutParams)couponsLayout.LayoutParameters).Weight = 0; 
+				((LinearLayout.LayoutParams)categoriesLayout.LayoutParameters).Weight = 0;
  
 			}
 		}

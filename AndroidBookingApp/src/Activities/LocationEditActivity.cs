@@ -89,7 +89,7 @@ namespace AndroidBookingApp.Activities
         {
             if (!string.IsNullOrEmpty(txtHouseNo.Text) && address != null)
             {
-                string houseno;
+                string street;
                 string inputHouseNoEntry;
                 string displaytext = "";
 
@@ -103,8 +103,8 @@ namespace AndroidBookingApp.Activities
                 if (TaxiCompanyConfig.Current.TaxiSettings.AlternateAddressSearch)
                 {
                     inputHouseNoEntry = "";
-                    houseno = txtHouseNo.Text;
-                    displaytext = string.Format("{0} {1}", inputHouseNoEntry, houseno);
+                    street = txtHouseNo.Text;
+                    displaytext = string.Format("{0} {1}", inputHouseNoEntry, street);
                 }
 
                 else if (TaxiCompanyConfig.Current.TaxiSettings.MapRefineFullAddress)
@@ -113,21 +113,21 @@ namespace AndroidBookingApp.Activities
                     if (forceAddressEntry)
                     {
                         inputHouseNoEntry = txtHouseNo.Text;
-                        houseno = address.Street;
+                        street = address.Street;
                     }
                     //came from primary search
                     else
                     {
                         inputHouseNoEntry = "";
-                        houseno = txtHouseNo.Text;
+                        street = txtHouseNo.Text;
                     }
-                    displaytext = string.Format("{0} {1}", inputHouseNoEntry, houseno);
+                    displaytext = string.Format("{0} {1}", inputHouseNoEntry, street);
                 }
 
                 else
                 {
                     inputHouseNoEntry = txtHouseNo.Text;
-                    houseno = address.Street;
+                    street = address.Street;
 
                     // For a numeric entry the street comes first, e.g. "High St, 12, Town, PC".
                     // For a non-numeric entry such as a building name, the name comes first, e.g.
@@ -140,8 +140,8 @@ namespace AndroidBookingApp.Activities
 
                         if (isNumber)
                         {
-                            if (houseno.Length > 0)
-                                displaytext += houseno;
+                            if (street.Length > 0)
+                                displaytext += street;
 
                             if (inputHouseNoEntry.Length > 0) {
                                 if (displaytext.Length > 0)
@@ -159,12 +159,12 @@ namespace AndroidBookingApp.Activities
                                 displaytext += inputHouseNoEntry;
                             }
 
-                            if (houseno.Length > 0)
+                            if (street.Length > 0)
                             {
                                 if (displaytext.Length > 0)
                                     displaytext += ", ";
 
-                                displaytext += houseno;
+                                displaytext += street;
                             }
                         }
 
@@ -215,7 +215,7 @@ namespace AndroidBookingApp.Activities
                     .SetLines(0, Utils.ReplaceFirstNumber(address.LinesList[0], inputHouseNoEntry))
                     .SetHouse(housenumber)
                     .SetName(name)
-                    .SetStreet(houseno)
+                    .SetStreet(street)
                     .SetDisplayText(displaytext.Trim())
                     .Build();
                 

@@ -17,15 +17,15 @@ namespace AndroidBookingApp.Controls
     public class Calendar : LinearLayout
     {
         /// <summary>
-        /// Row height in dp; it must match the 48 dp rows that CalendarListView and CalendarAdapter
-        /// hard-code, or the overlays and snapping drift apart.
+        /// Row height in dp, shared by CalendarListView and CalendarAdapter so that the overlays and
+        /// the snapping line up with the rows.
         /// </summary>
         public const int CONTAINER_DPI_SIZE = 48;
         public const int TEXT_DPI_SIZE = 10;
 
         LinearLayout row1;
-        ImageView row2;
-        ImageView row3;
+        ImageView middleRowOutline;
+        ImageView windowOutline;
 
         CalendarListView dayMonth;
         CalendarListView hour;
@@ -86,24 +86,24 @@ namespace AndroidBookingApp.Controls
             AddView(row1);
 
             // OUTLINE 1
-            row2 = new ImageView(context);
+            middleRowOutline = new ImageView(context);
             // A negative top margin pulls the overlay up over the list row; about 1.92 rows
             // (roughly 92 px at 48 px per row) brings it to the middle of the three visible rows.
-            row2.LayoutParameters = new LayoutParams(LayoutParams.MatchParent, row2.DpiToPx(Calendar.CONTAINER_DPI_SIZE)) { TopMargin = (int)(row2.DpiToPx(Calendar.CONTAINER_DPI_SIZE) * -1.92) };
-            row2.SetScaleType(ImageView.ScaleType.FitXy);
-            row2.SetImageResource(Resource.Drawable.box_white_y);
+            middleRowOutline.LayoutParameters = new LayoutParams(LayoutParams.MatchParent, middleRowOutline.DpiToPx(Calendar.CONTAINER_DPI_SIZE)) { TopMargin = (int)(middleRowOutline.DpiToPx(Calendar.CONTAINER_DPI_SIZE) * -1.92) };
+            middleRowOutline.SetScaleType(ImageView.ScaleType.FitXy);
+            middleRowOutline.SetImageResource(Resource.Drawable.box_white_y);
 
-            AddView(row2);
+            AddView(middleRowOutline);
 
             // OUTLINE 2
-            row3 = new ImageView(context);
+            windowOutline = new ImageView(context);
             // A frame 3.1 rows high shifted up 2.12 rows covers the whole three-row window, with a
             // small overlap at each edge.
-            row3.LayoutParameters = new LayoutParams(LayoutParams.MatchParent, (int)(row3.DpiToPx(Calendar.CONTAINER_DPI_SIZE) * 3.1)) { TopMargin = (int)(row3.DpiToPx(Calendar.CONTAINER_DPI_SIZE) * -2.12) };
-            row3.SetScaleType(ImageView.ScaleType.FitXy);
-            row3.SetImageResource(Resource.Drawable.box_black_y);
+            windowOutline.LayoutParameters = new LayoutParams(LayoutParams.MatchParent, (int)(windowOutline.DpiToPx(Calendar.CONTAINER_DPI_SIZE) * 3.1)) { TopMargin = (int)(windowOutline.DpiToPx(Calendar.CONTAINER_DPI_SIZE) * -2.12) };
+            windowOutline.SetScaleType(ImageView.ScaleType.FitXy);
+            windowOutline.SetImageResource(Resource.Drawable.box_black_y);
 
-            AddView(row3);
+            AddView(windowOutline);
         }
 
         protected override void OnLayout(bool changed, int l, int t, int r, int b)

@@ -137,13 +137,13 @@ namespace AndroidBookingApp.Activities
         /// </summary>
         private void ToggleExtraOptions()
         {
-            var adapter = ListView.Parent as ViewGroup;
-            if (adapter != null && adapter.ChildCount > 1)
+            var parent = ListView.Parent as ViewGroup;
+            if (parent != null && parent.ChildCount > 1)
             {
                 var lp = ListView.LayoutParameters;
                 lp.Height = ViewGroup.LayoutParams.MatchParent;
                 ListView.LayoutParameters = lp;
-                adapter.RemoveViewAt(1);
+                parent.RemoveViewAt(1);
             }
 
             // The button reads "show more" when the results still need narrowing. It reads
@@ -151,7 +151,7 @@ namespace AndroidBookingApp.Activities
             if (isSublist || Utils.IsRefinedSearch(iAddressList) || !nationwide)
             {
                 var root = new RelativeLayout(this);
-                root.LayoutParameters = new ViewGroup.LayoutParams(-1, -1);
+                root.LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
 
                 var extra = new Button(this);
                 extra.SetText((isSublist || Utils.IsRefinedSearch(iAddressList)) ? Resource.String.search_address_show_more : Resource.String.search_address_nationwide);
@@ -176,7 +176,7 @@ namespace AndroidBookingApp.Activities
                 // from the bottom edge up by 48 while the list shrinks by the same 48.
                 extra.Post(() =>
                 {
-                    extra.LayoutParameters = new RelativeLayout.LayoutParams(-1, -2);
+                    extra.LayoutParameters = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
                     extra.StartAnimation(new PopupAnimation(extra, root.Bottom, root.Bottom - extra.Height));
                     ListView.StartAnimation(new ShrinkAnimation(ListView, ListView.Height, ListView.Height - extra.Height));
                 });
@@ -195,13 +195,13 @@ namespace AndroidBookingApp.Activities
         {
             var layout = new LinearLayout(this);
             var pad = Utils.DpiToPx(layout, 5);
-            layout.LayoutParameters = new ViewGroup.LayoutParams(-1, WindowManagerLayoutParams.WrapContent);
+            layout.LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, WindowManagerLayoutParams.WrapContent);
             layout.SetPadding(pad, pad, pad, pad);
             var txtHouseNo = new EditText(this);
             // Text keyboard with capitals so that entries such as "12A" can be typed; "12A" fails
             // the integer parse below and is sent as a name.
             txtHouseNo.InputType = InputTypes.ClassText | InputTypes.TextFlagCapCharacters;
-            txtHouseNo.LayoutParameters = new ViewGroup.LayoutParams(-1, WindowManagerLayoutParams.WrapContent);
+            txtHouseNo.LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, WindowManagerLayoutParams.WrapContent);
             layout.AddView(txtHouseNo);
 
 
@@ -267,7 +267,7 @@ namespace AndroidBookingApp.Activities
         {
             isSublist = false;
 
-            var txtInput = new EditText(this) { LayoutParameters = new ViewGroup.LayoutParams(-1, WindowManagerLayoutParams.WrapContent), Focusable = true, FocusableInTouchMode = true };
+            var txtInput = new EditText(this) { LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, WindowManagerLayoutParams.WrapContent), Focusable = true, FocusableInTouchMode = true };
 
             int pad = Utils.DpiToPx(txtInput, 10);
             var layout = new LinearLayout(this);
@@ -395,9 +395,9 @@ namespace AndroidBookingApp.Activities
         /// </summary>
         protected override void ApplyTransformation(float interpolatedTime, Transformation t)
         {
-            var relativeLayout = view.LayoutParameters as RelativeLayout.LayoutParams;
-            relativeLayout.TopMargin = (int)(from + (to - from) * interpolatedTime);
-            view.LayoutParameters = relativeLayout;
+            var layoutParams = view.LayoutParameters as RelativeLayout.LayoutParams;
+            layoutParams.TopMargin = (int)(from + (to - from) * interpolatedTime);
+            view.LayoutParameters = layoutParams;
             view.RequestLayout();
         }
     }
@@ -421,9 +421,9 @@ namespace AndroidBookingApp.Activities
 
         protected override void ApplyTransformation(float interpolatedTime, Transformation t)
         {
-            ViewGroup.LayoutParams layout = view.LayoutParameters;
-            layout.Height = (int)(from + (to - from) * interpolatedTime);
-            view.LayoutParameters = layout;
+            ViewGroup.LayoutParams layoutParams = view.LayoutParameters;
+            layoutParams.Height = (int)(from + (to - from) * interpolatedTime);
+            view.LayoutParameters = layoutParams;
             view.RequestLayout();
         }
     }

@@ -43,7 +43,7 @@ namespace AndroidBookingApp.Controls
             if (tv == null)
             {
                 tv = new TextView(parent.Context);
-                tv.LayoutParameters = new AbsListView.LayoutParams(AbsListView.LayoutParams.MatchParent, tv.DpiToPx(48));
+                tv.LayoutParameters = new AbsListView.LayoutParams(AbsListView.LayoutParams.MatchParent, tv.DpiToPx(Calendar.CONTAINER_DPI_SIZE));
 
                 if (large)
                 {

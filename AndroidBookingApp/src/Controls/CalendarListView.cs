@@ -21,7 +21,7 @@ namespace AndroidBookingApp.Controls
 
         public CalendarListView(Context context) : base(context)
         {
-            LayoutParameters = new AbsListView.LayoutParams(Utils.DpiToPx(context, 48), Utils.DpiToPx(context, 48) * 3);
+            LayoutParameters = new AbsListView.LayoutParams(Utils.DpiToPx(context, Calendar.CONTAINER_DPI_SIZE), Utils.DpiToPx(context, Calendar.CONTAINER_DPI_SIZE) * 3);
             VerticalScrollBarEnabled = false;
             SmoothScrollbarEnabled = true;
             DividerHeight = 0;
@@ -36,14 +36,14 @@ namespace AndroidBookingApp.Controls
                     selection = FirstVisiblePosition;
 
                     Rect r = new Rect();
-                    var temp = GetChildAt(0);
-                    if (temp != null)
+                    var topRow = GetChildAt(0);
+                    if (topRow != null)
                     {
-                        temp.GetLocalVisibleRect(r);
+                        topRow.GetLocalVisibleRect(r);
 
                         // If more than half of the top row has scrolled out (over 24 dp of 48),
                         // the next row counts as the first, so the list rounds to the nearest row.
-                        if (r.Top > Utils.DpiToPx(Context, 48) / 2)
+                        if (r.Top > Utils.DpiToPx(Context, Calendar.CONTAINER_DPI_SIZE) / 2)
                         {
                             selection++;
                         }

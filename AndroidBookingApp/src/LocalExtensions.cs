@@ -9,9 +9,7 @@ namespace AndroidBookingApp
 	{
 		public static LatLng ToLatLng(this PB.Coordinate coord)
 		{
-			// The casts to double widen whatever numeric type the Coordinate message uses into the
-			// map's LatLng.
-			return new LatLng((double) coord.Latitude, (double) coord.Longitude);
+			return new LatLng(coord.Latitude, coord.Longitude);
 		}
 
 		public static BitmapDescriptor ToScaledMarker (this Bitmap bmp, float scale)

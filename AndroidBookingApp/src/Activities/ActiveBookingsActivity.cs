@@ -86,10 +86,10 @@ namespace AndroidBookingApp.Activities
 			base.OnActivityResult (requestCode, resultCode, data);
 			if(resultCode == Result.Ok)
 			{
-				var data2 = SendMessageActivity.GetMessageDataFromIntent(data);
-				if(data2 != null)
+				var messageData = SendMessageActivity.GetMessageDataFromIntent(data);
+				if(messageData != null)
 				{
-					Refresh(PB.ResponseBookingStatus.ParseFrom (data2));
+					Refresh(PB.ResponseBookingStatus.ParseFrom (messageData));
 				}
 			}
 		}
@@ -107,7 +107,7 @@ namespace AndroidBookingApp.Activities
 			                                          (booking) => Cancel (booking),
 			                                          (booking) => ShowOnMap(booking),
 													  (booking) => ShowOffers(booking));
-			list.Adapter = (ActiveBookingsListAdapter) iAdapter;
+			list.Adapter = iAdapter;
 		}
 		
 		/// <summary>

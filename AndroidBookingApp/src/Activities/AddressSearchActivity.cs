@@ -75,8 +75,8 @@ namespace AndroidBookingApp.Activities
                 // the search click take the no-number path.
                 if (TaxiCompanyConfig.Current.TaxiSettings.HideAddressNumber)
                 {
-                    EditText newTxtNumber = (EditText)FindViewById(Resource.Id.txtNumber);
-                    newTxtNumber.Visibility = ViewStates.Invisible;
+                    EditText txtNumber = (EditText)FindViewById(Resource.Id.txtNumber);
+                    txtNumber.Visibility = ViewStates.Invisible;
                 }
             }
 
@@ -186,8 +186,7 @@ namespace AndroidBookingApp.Activities
             String tpl;
             if (addNumber) { tpl = "{0} {1}#{2}{3}"; }
             else { tpl = "{0} {1} {2}{3}"; }
-            String addressText = String.Format(tpl,street, txtStreet, txtKm, newNumber);
-            return addressText;
+            return String.Format(tpl,street, txtStreet, txtKm, newNumber);
         }
 
         private void updateAddressLabel()
@@ -300,10 +299,8 @@ namespace AndroidBookingApp.Activities
             // Keeps the number field's space in the layout; an empty number is passed on as is.
             if (TaxiCompanyConfig.Current.TaxiSettings.HideAddressNumber)
             {
-                EditText newTxtNumber = (EditText)FindViewById(Resource.Id.txtNumber);
-                newTxtNumber.Visibility = ViewStates.Invisible;
-                EditText txtPostcode = (EditText)FindViewById(Resource.Id.txtPostcode);
-                
+                EditText txtNumber = (EditText)FindViewById(Resource.Id.txtNumber);
+                txtNumber.Visibility = ViewStates.Invisible;
             }
             // Started before the click handler is attached, so an early search may use the last
             // known or default position.

@@ -268,7 +268,7 @@ namespace AndroidBookingApp.Activities
 			
 			// The 100 pixels taken from the display height and the 75 dp padding keep every point
 			// inside the visible map.
-			map.AnimateCamera(CameraUpdateFactory.NewLatLngBounds(boundsBuilder.Build(), display.Width, display.Height - 100, (int)Utils.DpiToPx(this, 75)));
+			map.AnimateCamera(CameraUpdateFactory.NewLatLngBounds(boundsBuilder.Build(), display.Width, display.Height - 100, Utils.DpiToPx(this, 75)));
 		}
 	}
 }

@@ -403,7 +403,7 @@ namespace AndroidBookingApp.Activities
                     // Throws when no last location is known, which falls back to the default
                     // location.
                     coord = Utils.ToCoordinate(locationManager.GetLastKnownLocation(locationProvider));
-                    SetLocation((float)coord.Latitude, (float)coord.Longitude, search);
+                    SetLocation(coord.Latitude, coord.Longitude, search);
                 } catch
                 {
                     DefaultLocation();
@@ -458,8 +458,8 @@ namespace AndroidBookingApp.Activities
                     {
                         if (response != null && response.Length > 0)
                         {
-                            var addr = PB.ResponseAddressList.ParseFrom (response);
-                            if (addr.AddressesCount > 0)
+                            var addressList = PB.ResponseAddressList.ParseFrom (response);
+                            if (addressList.AddressesCount > 0)
                             {
 								// If the house number shouldn't be shown remove everything before the first space
 								if (TaxiCompanyConfig.Current.TaxiSettings.HideMapAddressNumber)
@@ -467,13 +467,13 @@ namespace AndroidBookingApp.Activities
 		                            // With numbers hidden, the first line drops its first number
 		                            // and the house field is cleared.
 		                            address = PB.Address
-		                                .CreateBuilder(addr.AddressesList[0])
-		                                .SetLines (0, string.Format("{0} {1}", "", Utils.ReplaceFirstNumber(addr.AddressesList [0].LinesList [0], "").Trim ()))
+		                                .CreateBuilder(addressList.AddressesList[0])
+		                                .SetLines (0, string.Format("{0} {1}", "", Utils.ReplaceFirstNumber(addressList.AddressesList [0].LinesList [0], "").Trim ()))
 		                                .SetHouse("")
 		                                .Build();
 		                        } else
 		                        {
-									address = addr.AddressesList [0];
+									address = addressList.AddressesList [0];
 		                        }
 
 							

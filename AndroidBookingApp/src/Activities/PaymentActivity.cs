@@ -117,7 +117,7 @@ namespace AndroidBookingApp.Activities
 
                         if (!TaxiCompanyConfig.Current.TaxiSettings.CabExchangeEnabled)
                         {
-                            this.FindViewById<LinearLayout>(Resource.Id.cab_exchange_estimates_layout).Visibility = ViewStates.Gone;;
+                            this.FindViewById<LinearLayout>(Resource.Id.cab_exchange_estimates_layout).Visibility = ViewStates.Gone;
                         }
                     }
                     else

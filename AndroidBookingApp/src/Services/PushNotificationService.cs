@@ -204,10 +204,9 @@ namespace AndroidBookingApp.Services
             string content = null;
             Intent resultActivity = null;
 
-            // note that 'is' and 'as' are not Generic friendly
-            if ((object)update is PB.BookingStatusUpdate)
+            if (update is PB.BookingStatusUpdate)
             {
-                var bookingUpdate = (object)update as PB.BookingStatusUpdate;
+                var bookingUpdate = update as PB.BookingStatusUpdate;
                 // Booking updates
                 if (bookingUpdate.HasBookingStatusInfo && bookingUpdate.BookingStatusInfo.HasStatus)
                 {
@@ -215,9 +214,9 @@ namespace AndroidBookingApp.Services
                     resultActivity = new Intent(this, typeof(ActiveBookingsActivity));
                 }
             }
-            else if ((object)update is CabMediaSummary)
+            else if (update is CabMediaSummary)
             {
-                var summary = (object)update as CabMediaSummary;
+                var summary = update as CabMediaSummary;
                 // Cab media updates
                 if (summary.HasBookingId && summary.HasNumberOfOffers)
                 {
@@ -258,7 +257,7 @@ namespace AndroidBookingApp.Services
             if (update.HasBookingStatusInfo && update.BookingStatusInfo.HasStatus)
             {
                 // This broadcast is pinged when any status updates arrive, and an Active bookings screen registers to receive them
-                Intent intent = new Intent("BroadcastActiveBookingsActivity");
+                Intent intent = new Intent(ActiveBookingsActivity.BROADCAST_INTENT);
                 // The whole update is sent as protobuf bytes, so receivers must parse it with
                 // BookingStatusUpdate.ParseFrom.
                 intent.PutExtra("Booking", update.ToByteArray());
@@ -271,7 +270,7 @@ namespace AndroidBookingApp.Services
             if (update.HasBookingStatusInfo && update.BookingStatusInfo.HasTaxiInfo && update.BookingStatusInfo.TaxiInfo.HasCoordinate)
             {
                 // This broadcast is pinged when taxi position updates arrive, and a booking map screen registers to receive them
-                Intent intent = new Intent("BroadcastBookingMapScreenActivity");
+                Intent intent = new Intent(BookingTrackActivityV2.BROADCAST_INTENT);
                 intent.PutExtra("Booking", update.ToByteArray());
                 intent.SetPackage(PackageName);
                 this.SendBroadcast(intent);

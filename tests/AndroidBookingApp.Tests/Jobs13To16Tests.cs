@@ -69,7 +69,6 @@ namespace AndroidBookingApp.Tests
 		/// <summary>The screen lines of row i of the bookings list.</summary>
 		static string Row(Phone.Device d, int i)
 		{
-			d.Scroll("listview", i);
 			string s = d.Screen();
 			int a = s.IndexOf("row " + i + ":"), b = s.IndexOf("row " + (i + 1) + ":", Math.Max(a, 0));
 			Assert.True(a >= 0, s);
@@ -318,7 +317,7 @@ namespace AndroidBookingApp.Tests
 					Assert.Contains("#bookingsListTowardsValue \"As directed\"", row);
 					if ((bool)r[4])
 					{
-						d.Tap("bookingsListTrackButton");
+						d.Tap("bookingsListTrackButton[" + i + "]");
 						Assert.Equal("R" + r[0], Bookings.BookingToDisplayOnMap.BookingReference);
 						d.Back();
 					}

@@ -139,7 +139,7 @@ namespace Android.Widget
             if (!dirty) return;
             dirty = false;
             int count = Count;
-            if (first >= count) first = Math.Max(0, count - 1);
+            first = Math.Max(0, Math.Min(first, count - VisibleRows())); // a phone's list stops when its last row reaches its bottom edge
             var old = Children.ToList();
             RemoveAllViews();
             int rows = Math.Min(count - first, VisibleRows());
